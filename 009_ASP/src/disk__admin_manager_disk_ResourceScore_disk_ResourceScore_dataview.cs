@@ -1,0 +1,77 @@
+#pragma warning disable 1591
+
+namespace ASP {
+    
+    
+    /// <summary>
+    ///_disk__admin_manager_disk_ResourceScore_disk_ResourceScore_dataview 的摘要说明
+    ///</summary>
+    [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
+    public class disk__admin_manager_disk_ResourceScore_disk_ResourceScore_dataview : global::System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+        
+        /// <summary>
+        /// Casts the context profile to DefaultProfile; this throws InvalidCastException if a
+        /// different profile type is configured.
+        /// </summary>
+        protected global::System.Web.Profile.DefaultProfile Profile {
+            get {
+                return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            }
+        }
+        
+        protected global::System.Web.HttpApplication ApplicationInstance {
+            get {
+                return this.Context.ApplicationInstance;
+            }
+        }
+        
+        /// <summary>
+        /// Adds one filter to the query for each request field that is present and not blank after
+        /// trimming; fields that are missing or blank add nothing, so an empty request leaves the
+        /// query unfiltered.
+        /// </summary>
+        public void BuildQuery(disk_DBUtility.MyQuery query) {
+            // 检查并设置按主键rs_id的查询参数
+            if ((Request["rs_id"] != null) && (Request["rs_id"].ToString().Trim() != string.Empty)) {
+                // The Guid constructor throws FormatException when the trimmed text is not a valid
+                // GUID; the exception is not caught here.
+                query.AddParam(WebDisk_DAL.disk_ResourceScore_DAL.rs_idParam(), new System.Guid(Request["rs_id"].ToString().Trim()), disk_DBUtility.OperType.Equal);
+            }
+            // 检查并设置评分序号的查询参数
+            if ((Request["rs_index"] != null) && (Request["rs_index"].ToString().Trim() != string.Empty)) {
+                // Convert.ToInt32 throws FormatException for non-numeric text and
+                // OverflowException for values outside the Int32 range.
+                query.AddParam(WebDisk_DAL.disk_ResourceScore_DAL.rs_indexParam(), System.Convert.ToInt32(Request["rs_index"].ToString().Trim()), disk_DBUtility.OperType.Equal);
+            }
+            // 检查并设置评分的查询参数
+            if ((Request["rs_score"] != null) && (Request["rs_score"].ToString().Trim() != string.Empty)) {
+                query.AddParam(WebDisk_DAL.disk_ResourceScore_DAL.rs_scoreParam(), System.Convert.ToInt32(Request["rs_score"].ToString().Trim()), disk_DBUtility.OperType.Equal);
+            }
+            // 检查并设置文件文件夹标识的查询参数
+            if ((Request["rs_rfid"] != null) && (Request["rs_rfid"].ToString().Trim() != string.Empty)) {
+                query.AddParam(WebDisk_DAL.disk_ResourceScore_DAL.rs_rfidParam(), new System.Guid(Request["rs_rfid"].ToString().Trim()), disk_DBUtility.OperType.Equal);
+            }
+            // 检查并设置评分用户的查询参数
+            if ((Request["rs_urid"] != null) && (Request["rs_urid"].ToString().Trim() != string.Empty)) {
+                query.AddParam(WebDisk_DAL.disk_ResourceScore_DAL.rs_uridParam(), new System.Guid(Request["rs_urid"].ToString().Trim()), disk_DBUtility.OperType.Equal);
+            }
+            // 检查并设置评分时间的查询参数
+            if ((Request["rs_date"] != null) && (Request["rs_date"].ToString().Trim() != string.Empty)) {
+                // DateTime.Parse reads the text using the current culture, so the same date string
+                // can parse differently under another culture; text it cannot read throws
+                // FormatException.
+                query.AddParam(WebDisk_DAL.disk_ResourceScore_DAL.rs_dateParam(), System.DateTime.Parse(Request["rs_date"].ToString().Trim()), disk_DBUtility.OperType.Equal);
+            }
+            // 检查并设置用户名的查询参数
+            if ((Request["ur_name"] != null) && (Request["ur_name"].ToString().Trim() != string.Empty)) {
+                // The name and file-name filters use Like matching instead of Equal, so a partial
+                // name can match several rows.
+                query.AddParam(WebDisk_DAL.disk_user_DAL.ur_nameParam(), Request["ur_name"].ToString().Trim(), disk_DBUtility.OperType.Like);
+            }
+            // 检查并设置文件名的查询参数
+            if ((Request["df_name"] != null) && (Request["df_name"].ToString().Trim() != string.Empty)) {
+                query.AddParam(WebDisk_DAL.disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(), disk_DBUtility.OperType.Like);
+            }
+        }
+    }
+}

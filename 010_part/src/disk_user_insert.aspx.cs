@@ -1,0 +1,155 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using disk_DBUtility;
+using WebDisk_BLL;
+using WebDisk_DAL;
+using WebDisk_Model;
+using System.Data;
+
+public partial class disk__admin_manager_disk_user_disk_user_insert : System.Web.UI.Page
+{
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        disk_user_BLL disk_user = new disk_user_BLL();
+        disk_user.IsExistAuthority((int)Authority.AND, false, Authority.disk_User_ADD);
+
+        if (!IsPostBack)
+        {
+
+            MyFrom fromquery = new MyFrom(disk_AuthoritySet_DAL.TableName);
+            MyQuery queryAs = new MyQuery(fromquery);
+            queryAs.AddColumn(disk_AuthoritySet_DAL.as_id);
+            queryAs.AddColumn(disk_AuthoritySet_DAL.as_name);
+            queryAs.AddOrder(disk_AuthoritySet_DAL.as_cdate);
+
+            disk_AuthoritySet_BLL bll = new disk_AuthoritySet_BLL();
+            DataTable dt = bll.Query(queryAs);
+            
+            foreach (DataRow dr in dt.Rows)
+            {
+                ListItem item = new ListItem();
+                item.Value = dr[disk_AuthoritySet_DAL.as_id].ToString();
+                item.Text = dr[disk_AuthoritySet_DAL.as_name].ToString();
+
+                dllAuthority.Items.Add(item);
+            }
+
+        }
+    }
+
+    protected void btnSubmit_Click(object sender, EventArgs e)
+    {
+        int succes = Save();
+        if (succes == 1)
+        {
+            disk_Common.MessageBox.ResponseScript(this, "window.opener.reload('last');");
+        }
+        else if (succes == 2)
+        {
+            disk_Common.MessageBox.Show(this, "错误！保存失败");
+        }
+
+
+    }
+    protected void btnClose_Click(object sender, EventArgs e)
+    {
+        int succes = Save();
+        if (succes == 1)
+        {
+            disk_Common.MessageBox.ResponseScript(this, "window.close();window.opener.reload('last');");
+        }
+        else if (succes == 2)
+        {
+            disk_Common.MessageBox.Show(this, "错误！保存失败");
+        }
+    }
+
+    private int Save()
+    {
+        if (txtur_name.Text.Length > 50)
+        {
+            disk_Common.MessageBox.Show(this.Page, "姓名最多只能填写50个字符！当前" + txtur_name.Text.Length + "字符");
+            return 3;
+        }
+
+        if (txtur_user.Text.Length > 50)
+        {
+            disk_Common.MessageBox.Show(this.Page, "用户名最多只能填写50个字符！当前" + txtur_user.Text.Length + "字符");
+            return 3;
+        }
+
+        if (txtur_pass.Text.Length > 16)
+        {
+            disk_Common.MessageBox.Show(this.Page, "密码最多只能填写16个字符！当前" + txtur_pass.Text.Length + "字符");
+            return 3;
+        }
+
+        if (txtur_note.Text.Length > 255)
+        {
+            disk_Common.MessageBox.Show(this.Page, "备注最多只能填写255个字符！当前" + txtur_note.Text.Length + "字符");
+            return 3;
+        }
+
+
+
+        string ur_name = disk_Common.PageValidate.InputText(txtur_name.Text, 50);
+        string ur_user = disk_Common.PageValidate.InputText(txtur_user.Text, 50);
+        string ur_pass = disk_Common.PageValidate.InputText(txtur_pass.Text, 50);
+        bool ur_isLogin = chkur_isLogin.Checked;
+        bool ur_isAdmin = false;
+        string ur_note = disk_Common.PageValidate.InputText(txtur_note.Text, 255);
+
+        disk_user_Model model = new disk_user_Model();
+        disk_user_BLL bll = new disk_user_BLL();
+
+        if (bll.isExist(disk_user_DAL.ur_user, disk_user_DAL.ur_userParam(), ur_user))
+        {
+            disk_Common.MessageBox.Show(this.Page, string.Format("错误：用户名{0}已存在！", ur_user));
+            return 3;
+        }
+
+        model.ur_id = Guid.NewGuid();
+        model.ur_name = ur_name;
+        model.ur_user = ur_user;
+        model.ur_pass = ur_pass;
+        model.ur_isLogin = ur_isLogin;
+        model.ur_isAdmin = ur_isAdmin;
+        model.ur_cdate = DateTime.Now;
+        model.ur_note = ur_note;
+
+
+        using (System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(disk_DBUtility.WebConnection.ConnectionString))
+        {
+            conn.Open();
+
+            System.Data.SqlClient.SqlTransaction Tran = conn.BeginTransaction();
+            bool isSuccess = bll.Add(model, Tran);
+            disk_UserAs_BLL u_as_bll = new disk_UserAs_BLL();
+
+            if (isSuccess)
+            {
+                foreach (ListItem item in dllAuthority.Items)
+                {
+                    if (item.Selected)
+                    {
+                        disk_UserAs_Model u_as_model = new disk_UserAs_Model();
+                        u_as_model.uas_id = Guid.NewGuid();
+                        u_as_model.uas_asid = new Guid(item.Value);
+                        u_as_model.uas_uid = model.ur_id;
+                        u_as_model.uas_cdate = DateTime.Now;
+                        u_as_bll.Add(u_as_model, Tran);
+                    }
+                }
+                Tran.Commit();
+                return 1;
+            }
+            else
+            {
+                Tran.Rollback();
+                return 2;
+            }
+        }
+    }
+}

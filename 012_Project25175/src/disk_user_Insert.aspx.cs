@@ -72,7 +72,7 @@ public partial class disk_Admin_user_disk_user_Insert : System.Web.UI.Page
         model.ur_id = Guid.NewGuid();
         model.ur_name = ur_name;
         model.ur_user = ur_user;
-        model.ur_pass = EncryptString.Encrypt(ur_pass, EncryptString.passKey);
+        model.ur_pass = ur_pass;//disk_user_DAL.Add 加密
         model.ur_isLogin = ur_isLogin;
         model.ur_isAdmin = ur_isAdmin;
         model.ur_cdate = DateTime.Now;

@@ -39,10 +39,10 @@ public partial class disk__admin_manager_disk_Term_disk_Term_dataview : System.W
             // page to page.
             query.AddOrder(disk_Term_DAL.t_id);
             BuildQuery(query);
-            DataTable dt = bll.PageingQuery(page, rows, query, ref totalCount);
+            DataTable dt = bll.PageingQuery(page, rows, query, out totalCount);
             objs.Accumulate("total", totalCount);
             JsonArray objList = new JsonArray();
-            // Rows are added last to first, so within a page the JSON lists them in reverse of the
+            // PageInfo returns the page last to first, so adding the rows backwards lists them in the
             // query's order.
             for (int i = dt.Rows.Count - 1; i >= 0; i--)
             {
@@ -73,20 +73,20 @@ public partial class disk__admin_manager_disk_Term_disk_Term_dataview : System.W
         if (Request["t_id"] != null && Request["t_id"].ToString().Trim() != string.Empty)
         {
             // A t_id that is not a valid Guid throws here and the whole request fails.
-            query.AddParam(disk_Term_DAL.t_idParam(), new Guid(Request["t_id"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_Term_DAL.t_idParam(), new Guid(Request["t_id"].ToString().Trim()), OperType.Equals);
         }
         if (Request["t_name"] != null && Request["t_name"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(disk_Term_DAL.t_nameParam(), Request["t_name"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_Term_DAL.t_nameParam(), Request["t_name"].ToString().Trim(), OperType.Contains);
         }
         if (Request["t_index"] != null && Request["t_index"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(disk_Term_DAL.t_indexParam(), Convert.ToInt32(Request["t_index"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_Term_DAL.t_indexParam(), Convert.ToInt32(Request["t_index"].ToString().Trim()), OperType.Equals);
         }
         if (Request["t_current"] != null && Request["t_current"].ToString().Trim() != string.Empty)
         {
             // Convert.ToBoolean accepts only "true" or "false" (any case); other text throws.
-            query.AddParam(disk_Term_DAL.t_currentParam(), Convert.ToBoolean(Request["t_current"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_Term_DAL.t_currentParam(), Convert.ToBoolean(Request["t_current"].ToString().Trim()), OperType.Equals);
         }
     }
 }

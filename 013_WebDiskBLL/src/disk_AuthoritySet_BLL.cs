@@ -291,7 +291,7 @@ namespace WebDisk_BLL
             // with no links gives an empty list.
             MyQuery query = new MyQuery(new MyFrom(disk_UserAs_DAL.TableName));
             query.AddColumn(disk_UserAs_DAL.uas_asid);
-            query.AddParam(disk_UserAs_DAL.uas_uidParam(), key, OperType.Equal);
+            query.AddParam(disk_UserAs_DAL.uas_uidParam(), key, OperType.Equals);
             DataTable dt = this.Query(query);
             List<string> list = new List<string>();
             foreach (DataRow dr in dt.Rows)

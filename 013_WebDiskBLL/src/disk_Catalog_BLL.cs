@@ -51,6 +51,14 @@ namespace WebDisk_BLL
             return service.Update(model, null);
         }
 
+        /// <summary>
+        /// 只修改显示状态 dc_show
+        /// </summary>
+        public bool UpdateShow(disk_Catalog_Model model)
+        {
+            return service.UpdateShow(model, null);
+        }
+
         #endregion
 
         /// <summary>

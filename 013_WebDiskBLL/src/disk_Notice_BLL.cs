@@ -63,6 +63,22 @@ namespace WebDisk_BLL
             return service.DeleteList(keys);
         }
 
+        /// <summary>
+        /// 只修改置顶标记 n_top
+        /// </summary>
+        public bool UpdateTop(disk_Notice_Model model)
+        {
+            return service.UpdateTop(model);
+        }
+
+        /// <summary>
+        /// 只修改公开标记 n_open
+        /// </summary>
+        public bool UpdateOpen(disk_Notice_Model model)
+        {
+            return service.UpdateOpen(model);
+        }
+
         #endregion
         /// <summary>
         /// Returns null when no row matches the key.

@@ -113,6 +113,8 @@ namespace WebDisk_BLL
 
 				model.ur_note= row["ur_note"].ToString();
 
+				model.ur_phone= row["ur_phone"].ToString();
+
 				return model;
 			}
 			else
@@ -175,6 +177,7 @@ namespace WebDisk_BLL
 					model.ur_tip= dt.Rows[n]["ur_tip"].ToString();
 					model.ur_Answer= dt.Rows[n]["ur_Answer"].ToString();
 					model.ur_note= dt.Rows[n]["ur_note"].ToString();
+					model.ur_phone= dt.Rows[n]["ur_phone"].ToString();
 
 					modelList.Add(model);
 				}
@@ -185,6 +188,13 @@ namespace WebDisk_BLL
         public bool isExist(string name, System.Data.SqlClient.SqlParameter param, string p_name)
         {
             return service.isExist(name, param, p_name);
+        }
+        /// <summary>
+        /// 登录名是否已存在
+        /// </summary>
+        public bool isExistUser(string ur_user)
+        {
+            return service.isExist(WebDisk_DAL.disk_user_DAL.ur_user, WebDisk_DAL.disk_user_DAL.ur_userParam(), ur_user);
         }
         #region 获取基本查询
         public DataTable GetWhereDataTable(System.Data.SqlClient.SqlParameter sqlParameter, object value, disk_DBUtility.OperType operType)
@@ -211,6 +221,25 @@ namespace WebDisk_BLL
         public WebDisk_Model.disk_user_Model login(string username, string password)
         {
             return DataRowToModel(service.login(username, password));
+        }
+        /// <summary>
+        /// 根据手机号码得到用户
+        /// </summary>
+        public WebDisk_Model.disk_user_Model GetPhoneModel(string ur_phone)
+        {
+            return DataRowToModel(service.GetWhereDataRow(WebDisk_DAL.disk_user_DAL.ur_phoneParam(), ur_phone, disk_DBUtility.OperType.Equals));
+        }
+        /// <summary>
+        /// 修改用户名与密码，成功返回空串，否则返回提示
+        /// </summary>
+        public string UpdatePass(WebDisk_Model.disk_user_Model model)
+        {
+            WebDisk_Model.disk_user_Model other = DataRowToModel(service.GetWhereDataRow(WebDisk_DAL.disk_user_DAL.ur_userParam(), model.ur_user, disk_DBUtility.OperType.Equals));
+            if (other != null && other.ur_id != model.ur_id)
+            {
+                return "用户名已存在，请重新填写！";
+            }
+            return service.UpdatePass(model) ? "" : "修改密码失败！";
         }
            /// <summary>
         /// 管理员检测是否需要跳转
@@ -254,6 +283,20 @@ namespace WebDisk_BLL
         public static string getUser()
         {
             return disk_Common.CookieEncrypt.GetEncryptedCookieValue(Key);
+        }
+        /// <summary>
+        /// 获取登录用户ID（同 getUser）
+        /// </summary>
+        public static string GetLoginID()
+        {
+            return getUser();
+        }
+        /// <summary>
+        /// 只修改是否允许登录 ur_isLogin
+        /// </summary>
+        public bool UpdateisLogin(WebDisk_Model.disk_user_Model model)
+        {
+            return service.UpdateisLogin(model);
         }
         /// <summary>
         /// 跳转页面

@@ -197,6 +197,36 @@ namespace WebDisk_DAL
         }
         #endregion
 
+        #region 修改显示状态
+        /// <summary>
+        /// 修改显示状态(只写 dc_show)
+        /// </summary>
+        public bool UpdateShow(disk_Catalog_Model model, SqlTransaction tran)
+        {
+            StringBuilder strSql = new StringBuilder();
+            strSql.Append(string.Format("update {0} set ", TableName));
+            strSql.Append(" dc_show = @dc_show  ");
+            strSql.Append(" where dc_id=@dc_id  ");
+
+            SqlParameter[] parameters = {
+					new SqlParameter("@dc_id", SqlDbType.UniqueIdentifier,16),
+					new SqlParameter("@dc_show", SqlDbType.Bit,1)
+			};
+            parameters[0].Value = model.dc_id;
+            parameters[1].Value = model.dc_show;
+            int result = 0;
+            if (tran != null)
+            {
+                result = SQLServerHelper.ExecuteNonQuery(tran, CommandType.Text, strSql.ToString(), parameters);
+            }
+            else
+            {
+                result = SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
+            }
+            return result > 0;
+        }
+        #endregion
+
         #region 根据主键获取数据
         /// <summary>
         /// 根据主键获取数据

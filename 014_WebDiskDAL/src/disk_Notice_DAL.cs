@@ -267,6 +267,34 @@ namespace WebDisk_DAL
         }
         #endregion
 
+        #region 修改置顶、公开标记
+        /// <summary>
+        /// 只修改置顶标记 n_top
+        /// </summary>
+        public bool UpdateTop(WebDisk_Model.disk_Notice_Model model)
+        {
+            string strSql = string.Format("update {0} set n_top = @n_top where n_id=@n_id", TableName);
+            SqlParameter p1 = n_topParam();
+            p1.Value = model.n_top;
+            SqlParameter p2 = n_idParam();
+            p2.Value = model.n_id;
+            return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2) > 0;
+        }
+
+        /// <summary>
+        /// 只修改公开标记 n_open
+        /// </summary>
+        public bool UpdateOpen(WebDisk_Model.disk_Notice_Model model)
+        {
+            string strSql = string.Format("update {0} set n_open = @n_open where n_id=@n_id", TableName);
+            SqlParameter p1 = n_openParam();
+            p1.Value = model.n_open;
+            SqlParameter p2 = n_idParam();
+            p2.Value = model.n_id;
+            return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2) > 0;
+        }
+        #endregion
+
         #region 得一行数据
         /// <summary>
         /// 得一行数据

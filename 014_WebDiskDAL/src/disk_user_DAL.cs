@@ -26,6 +26,7 @@ namespace WebDisk_DAL
 		public static string ur_isAdmin = "ur_isAdmin";
 		public static string ur_cdate = "ur_cdate";
 		public static string ur_note = "ur_note";
+		public static string ur_phone = "ur_phone";
 		#endregion 表名与列名
 
 		#region 获取单条记录参数
@@ -83,6 +84,12 @@ namespace WebDisk_DAL
 			p.SourceColumn = "ur_note";
 			return p;
 		}
+		public static SqlParameter ur_phoneParam()
+		{
+			SqlParameter p = new SqlParameter("@ur_phone", SqlDbType.NVarChar, 50);
+			p.SourceColumn = "ur_phone";
+			return p;
+		}
 		#endregion 获取单条记录参数
 
         #region  ExtensionMethod
@@ -98,9 +105,9 @@ namespace WebDisk_DAL
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append("insert into " + TableName + "(");
-            strSql.Append("ur_id,ur_name,ur_user,ur_pass,ur_isLogin,ur_isAdmin,ur_cdate,ur_note,ur_tip,ur_Answer");
+            strSql.Append("ur_id,ur_name,ur_user,ur_pass,ur_isLogin,ur_isAdmin,ur_cdate,ur_note,ur_tip,ur_Answer,ur_phone");
             strSql.Append(") values (");
-            strSql.Append("@ur_id,@ur_name,@ur_user,@ur_pass,@ur_isLogin,@ur_isAdmin,@ur_cdate,@ur_note,@ur_tip,@ur_Answer");
+            strSql.Append("@ur_id,@ur_name,@ur_user,@ur_pass,@ur_isLogin,@ur_isAdmin,@ur_cdate,@ur_note,@ur_tip,@ur_Answer,@ur_phone");
             strSql.Append(") ");
 
             SqlParameter[] parameters = {
@@ -113,7 +120,8 @@ namespace WebDisk_DAL
 					new SqlParameter("@ur_cdate", SqlDbType.DateTime),
 					new SqlParameter("@ur_note", SqlDbType.NVarChar,255),
                     new SqlParameter("@ur_tip", SqlDbType.NVarChar),
-                    new SqlParameter("@ur_Answer", SqlDbType.NVarChar)
+                    new SqlParameter("@ur_Answer", SqlDbType.NVarChar),
+                    new SqlParameter("@ur_phone", SqlDbType.NVarChar,50)
                                           };
 
             parameters[0].Value = (model.ur_id != Guid.Empty ? (Object)model.ur_id : Convert.DBNull);
@@ -126,6 +134,7 @@ namespace WebDisk_DAL
             parameters[7].Value = model.ur_note;
             parameters[8].Value = model.ur_tip;
             parameters[9].Value = EncryptString.Encrypt(model.ur_Answer, EncryptString.passKey);
+            parameters[10].Value = model.ur_phone;
             int rows = 0;
             // 调用 SQLServerHelper 类中的方法：ExecuteNonQuery()，
             // 去执行向数据库中所插入数据的SQL语句
@@ -193,6 +202,7 @@ namespace WebDisk_DAL
 			strSql.Append(" ur_cdate = @ur_cdate , ");
             strSql.Append(" ur_tip = @ur_tip , ");
             strSql.Append(" ur_Answer = @ur_Answer , ");
+            strSql.Append(" ur_phone = @ur_phone , ");
 			strSql.Append(" ur_note = @ur_note  ");
 			strSql.Append(" where ur_id=@ur_id  ");
 			
@@ -206,7 +216,8 @@ namespace WebDisk_DAL
 					new SqlParameter("@ur_cdate", SqlDbType.DateTime),
 					new SqlParameter("@ur_tip", SqlDbType.NVarChar),
                     new SqlParameter("@ur_Answer", SqlDbType.NVarChar),
-					new SqlParameter("@ur_note", SqlDbType.NVarChar,255)};
+					new SqlParameter("@ur_note", SqlDbType.NVarChar,255),
+					new SqlParameter("@ur_phone", SqlDbType.NVarChar,50)};
 
 			parameters[0].Value = (model.ur_id!=Guid.Empty?(Object)model.ur_id:Convert.DBNull);
 			parameters[1].Value = model.ur_name;
@@ -218,6 +229,7 @@ namespace WebDisk_DAL
             parameters[7].Value = model.ur_tip;
             parameters[8].Value = model.ur_Answer;
 			parameters[9].Value = model.ur_note;
+			parameters[10].Value = model.ur_phone;
 
             int rows=0;
             // 调用 SQLServerHelper 类中的方法：ExecuteNonQuery()，
@@ -243,13 +255,41 @@ namespace WebDisk_DAL
 
 
 		/// <summary>
+		/// 更新用户名与密码（密码加密后保存）
+		/// </summary>
+		public bool UpdatePass(disk_user_Model model)
+		{
+			string strSql = "update " + TableName + " set ur_user = @ur_user , ur_pass = @ur_pass where ur_id=@ur_id ";
+			SqlParameter p1 = ur_userParam();
+			p1.Value = model.ur_user;
+			SqlParameter p2 = ur_passParam();
+			p2.Value = EncryptString.Encrypt(model.ur_pass, EncryptString.passKey);
+			SqlParameter p3 = ur_idParam();
+			p3.Value = model.ur_id;
+			return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2, p3) > 0;
+		}
+
+		/// <summary>
+		/// 只修改是否允许登录 ur_isLogin
+		/// </summary>
+		public bool UpdateisLogin(disk_user_Model model)
+		{
+			string strSql = "update " + TableName + " set ur_isLogin = @ur_isLogin where ur_id=@ur_id ";
+			SqlParameter p1 = ur_isLoginParam();
+			p1.Value = model.ur_isLogin;
+			SqlParameter p2 = ur_idParam();
+			p2.Value = model.ur_id;
+			return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2) > 0;
+		}
+
+		/// <summary>
 		/// 得到一个对象实体
 		/// </summary>
 		public DataRow GetDataItem(Guid ur_id)
 		{
 
 			StringBuilder strSql=new StringBuilder();
-			strSql.Append("select ur_id, ur_index, ur_name, ur_user, ur_pass, ur_isLogin, ur_isAdmin, ur_cdate, ur_note ,ur_tip,ur_Answer  ");
+			strSql.Append("select ur_id, ur_index, ur_name, ur_user, ur_pass, ur_isLogin, ur_isAdmin, ur_cdate, ur_note ,ur_tip,ur_Answer,ur_phone  ");
 			strSql.Append("  from "+TableName+" ");
 			strSql.Append(" where ur_id=@ur_id ");
 						SqlParameter[] parameters = {

@@ -144,6 +144,16 @@ namespace WebDisk_Model
             set { _ur_note = value; }
         }
 
+        private string _ur_phone;
+        /// <summary>
+        /// 手机号码（注册时填写，找回密码时按它查找账号）
+        /// </summary>
+        public string ur_phone
+        {
+            get { return _ur_phone; }
+            set { _ur_phone = value; }
+        }
+
         #endregion 实体类属性
     }
 }

@@ -140,5 +140,6 @@ public partial class disk_Admin_web_backup : System.Web.UI.Page
         Response.ContentType = "application/octet-stream";
         Response.AddHeader("Content-Disposition", string.Format("attachment;filename={0}", Path.GetFileName(databaseBakDir1)));
         Response.TransmitFile(databaseBakDir1);
+        Response.End();
     }
 }

@@ -36,7 +36,7 @@ public partial class disk_login_disk_SysLogin : System.Web.UI.Page
                     break;
                 case "Err2":
                     a = false;
-                    MessageBox.WriterScript(this, " alert('本软件未授权！');location.href='regsiter/Register.aspx'");
+                    MessageBox.WriterScript(this, " alert('本软件未授权！');location.href='../../regsiter/Register.aspx'");
                     break;
                 case "Err3":
                     a = false;
@@ -52,7 +52,7 @@ public partial class disk_login_disk_SysLogin : System.Web.UI.Page
                     break;
                 case "Err6":
                     a = false;
-                    MessageBox.WriterScript(this, " alert('本软件未授权！');location.href='regsiter/Register.aspx'");
+                    MessageBox.WriterScript(this, " alert('本软件未授权！');location.href='../../regsiter/Register.aspx'");
                     break;
                 case "true":
                     a = true;

@@ -24,7 +24,7 @@ public partial class disk_login_getPass : System.Web.UI.Page
         WebDisk_BLL.disk_user_BLL bll = new disk_user_BLL();
         string name = this.txtUserName.Text.Trim();
         disk_user_Model model =
-            bll.DataRowToModel(bll.GetWhereDataRow(disk_user_DAL.ur_userParam(), name, disk_DBUtility.OperType.Equal));
+            bll.DataRowToModel(bll.GetWhereDataRow(disk_user_DAL.ur_userParam(), name, disk_DBUtility.OperType.Equals));
         if (model == null)
         {
             MessageBox.Show(this.Page, "该用户不存在！");

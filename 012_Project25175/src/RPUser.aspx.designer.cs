@@ -1,0 +1,4 @@
+public partial class RetrievePass_RPUser
+{
+    protected global::System.Web.UI.WebControls.TextBox txtPhone;
+}

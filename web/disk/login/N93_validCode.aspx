@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="ZENRIVEX_login_N93_validCode" %>

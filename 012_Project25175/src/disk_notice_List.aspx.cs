@@ -145,7 +145,7 @@ public partial class disk_Admin_notice_disk_notice_List : System.Web.UI.Page
         if (Request["n_id"] != null && Request["n_id"].ToString().Trim() != "")
             query.AddParam(disk_Notice_DAL.n_idParam(), new Guid ( Request["n_id"].ToString().Trim()));
         if (Request["n_title"] != null && Request["n_title"].ToString().Trim() != "")
-            query.AddParam(disk_Notice_DAL.n_titleParam(), Request["n_title"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_Notice_DAL.n_titleParam(), Request["n_title"].ToString().Trim(), OperType.Contains);
         if (Request["n_message"] != null && Request["n_message"].ToString().Trim() != "")
             query.AddParam(disk_Notice_DAL.n_messageParam(),Request["n_message"].ToString().Trim());
         if (Request["n_index"] != null && Request["n_index"].ToString().Trim() != "")

@@ -122,7 +122,7 @@ public partial class disk_Admin_user_disk_user_List : System.Web.UI.Page
             query.AddParam(disk_user_DAL.ur_indexParam(), Convert.ToInt32(Request["ur_index"].ToString().Trim()));
 
         if (Request["ur_name"] != null && Request["ur_name"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_user_DAL.ur_nameParam(), Request["ur_name"].ToString().Trim(),OperType.like);
+            query.AddParam(disk_user_DAL.ur_nameParam(), Request["ur_name"].ToString().Trim(),OperType.Contains);
 
         if (Request["ur_user"] != null && Request["ur_user"].ToString().Trim() != string.Empty)
             query.AddParam(disk_user_DAL.ur_userParam(), Request["ur_user"].ToString().Trim());

@@ -81,55 +81,55 @@ public partial class disk_Admin_web_index : System.Web.UI.Page
         if (Request["df_id"] != null && Request["df_id"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_idParam(), new Guid(Request["df_id"].ToString().Trim()),
-            OperType.Equality);
+            OperType.Equals);
         }
 
 		if (Request["df_dcid"] != null && Request["df_dcid"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_dcidParam(), new Guid(Request["df_dcid"].ToString().Trim()),
-            OperType.Equality);
+            OperType.Equals);
         }
 
 		if (Request["df_urid"] != null && Request["df_urid"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_uridParam(), new Guid(Request["df_urid"].ToString().Trim()),
-            OperType.Equality);
+            OperType.Equals);
         }
 
 		if (Request["df_index"] != null && Request["df_index"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_indexParam(), Convert.ToInt32(Request["df_index"].ToString().Trim()),
-            OperType.Equality);
+            OperType.Equals);
         }
 
 		if (Request["df_name"] != null && Request["df_name"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(),
-            OperType.Like);
+            OperType.Contains);
         }
 
 		if (Request["df_size"] != null && Request["df_size"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_sizeParam(), Convert.ToInt64(Request["df_size"].ToString().Trim()),
-            OperType.Equality);
+            OperType.Equals);
         }
 
 		if (Request["df_path"] != null && Request["df_path"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_pathParam(), Request["df_path"].ToString().Trim(),
-            OperType.Equality);
+            OperType.Equals);
         }
 
 		if (Request["df_cdate"] != null && Request["df_cdate"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_cdateParam(), DateTime.Parse(Request["df_cdate"].ToString().Trim()),
-            OperType.Equality);
+            OperType.Equals);
         }
 
 		if (Request["df_note"] != null && Request["df_note"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_noteParam(), Request["df_note"].ToString().Trim(),
-            OperType.Equality);
+            OperType.Equals);
         }
 
         if (Request["catalog"] != null && Request["catalog"].ToString().Trim() != string.Empty)
@@ -151,20 +151,20 @@ public partial class disk_Admin_web_index : System.Web.UI.Page
         if (Request["df_user"] != null && Request["df_user"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_user_DAL.ur_nameParam(), Request["df_user"].ToString().Trim(),
-            OperType.Like);
+            OperType.Contains);
         }
 
         if (Request["df_code"] != null && Request["df_code"].ToString().Trim() != string.Empty)
         {
             query.AddParam(disk_ResourceFile_DAL.df_codeParam(), Request["df_code"].ToString().Trim(),
-            OperType.Like);
+            OperType.Contains);
         }
 
         if (Request["df_Recommend"] != null && Request["df_Recommend"].ToString().Trim() != string.Empty
             && Request["df_Recommend"].ToString() != "false")
         {
             query.AddParam(disk_ResourceFile_DAL.df_RecommendParam(), Convert.ToBoolean(Request["df_Recommend"].ToString().Trim()),
-            OperType.Equality);
+            OperType.Equals);
         }
 
     }

@@ -83,7 +83,7 @@ public partial class disk_Admin_AuthoritySet_disk_AuthoritySet_Edit : System.Web
             MyQuery fau_q = new MyQuery(new MyFrom(disk_FunAuthority_DAL.TableName));
             fau_q.AddColumn("*");
             fau_q.AddOrder(disk_FunAuthority_DAL.fa_sort);
-            fau_q.AddParam(disk_FunAuthority_DAL.fa_fidParam(), f.f_id, OperType.Eq);
+            fau_q.AddParam(disk_FunAuthority_DAL.fa_fidParam(), f.f_id, OperType.Equals);
             List<disk_FunAuthority_Model> fauth_list = Fuauts.DataTableToList(Fuauts.Query(fau_q));
             // cnt counts the children not in the set. The parent is checked only when it reaches
             // 0. For example, three children with two in the set leave cnt at 1, so the parent is

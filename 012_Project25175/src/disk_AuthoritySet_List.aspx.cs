@@ -136,20 +136,20 @@ public partial class disk_Admin_AuthoritySet_disk_AuthorirtySet_List : System.We
         // match exactly.
         if (Request["as_id"] != null && Request["as_id"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(disk_AuthoritySet_DAL.as_idParam(), new Guid(Request["as_id"].ToString().Trim()), OperType.Eq);
+            query.AddParam(disk_AuthoritySet_DAL.as_idParam(), new Guid(Request["as_id"].ToString().Trim()), OperType.Equals);
         }
         if (Request["as_name"] != null && Request["as_name"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(disk_AuthoritySet_DAL.as_nameParam(), Request["as_name"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_AuthoritySet_DAL.as_nameParam(), Request["as_name"].ToString().Trim(), OperType.Contains);
         }
         if (Request["as_note"] != null && Request["as_note"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(disk_AuthoritySet_DAL.as_noteParam(), Request["as_note"].ToString().Trim(), OperType.Eq);
+            query.AddParam(disk_AuthoritySet_DAL.as_noteParam(), Request["as_note"].ToString().Trim(), OperType.Equals);
         }
         if (Request["as_cdate"] != null && Request["as_cdate"].ToString().Trim() != string.Empty)
         {
             // DateTime.Parse throws when as_cdate is not a date.
-            query.AddParam(disk_AuthoritySet_DAL.as_cdateParam(), DateTime.Parse(Request["as_cdate"].ToString().Trim()), OperType.Eq);
+            query.AddParam(disk_AuthoritySet_DAL.as_cdateParam(), DateTime.Parse(Request["as_cdate"].ToString().Trim()), OperType.Equals);
         }
     }
 }

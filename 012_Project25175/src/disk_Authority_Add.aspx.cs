@@ -69,7 +69,7 @@ public partial class disk_Admin_AuthoritySet_disk_Authority_Add : System.Web.UI.
             MyQuery fau_q = new MyQuery(new MyFrom(disk_FunAuthority_DAL.TableName));
             fau_q.AddColumn("*");
             fau_q.AddOrder(disk_FunAuthority_DAL.fa_sort);
-            fau_q.AddParam(disk_FunAuthority_DAL.fa_fidParam(), f.f_id, OperType.Eq);
+            fau_q.AddParam(disk_FunAuthority_DAL.fa_fidParam(), f.f_id, OperType.Equals);
             // This runs one query per function to get its authorities in fa_sort order.
             List<disk_FunAuthority_Model> fauth_list = Fuauts.DataTableToList(Fuauts.Query(fau_q));
             foreach (var f_link in fauth_list)

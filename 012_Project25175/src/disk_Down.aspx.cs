@@ -52,7 +52,7 @@ public partial class disk_Admin_ResourceFile_disk_Down : System.Web.UI.Page
         mq.AddColumn(disk_ResourceComment_DAL.rc_comment);
         mq.AddColumn(disk_ResourceComment_DAL.rc_index);
         mq.AddOrder(disk_ResourceComment_DAL.rc_index, true);
-        mq.AddParam(disk_ResourceComment_DAL.rc_dfidParam(), new Guid(this.ViewState["rfid"].ToString()), OperType.Equal);
+        mq.AddParam(disk_ResourceComment_DAL.rc_dfidParam(), new Guid(this.ViewState["rfid"].ToString()), OperType.Equals);
 
         WebDisk_BLL.disk_user_BLL userBll = new WebDisk_BLL.disk_user_BLL();
         int count = 0;

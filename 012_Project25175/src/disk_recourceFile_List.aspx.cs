@@ -87,7 +87,7 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_List : System.Web
         //用户没有全部资源权限时只获取自己的资源
         if (!userMod.ur_isAdmin && !aylist.Contains(Authority.disk_ResourceFile_ALL))
         {
-            querySql.AddParam(disk_ResourceFile_DAL.df_uridParam(), userMod.ur_id, OperType.Equal);             
+            querySql.AddParam(disk_ResourceFile_DAL.df_uridParam(), userMod.ur_id, OperType.Equals);             
         }
 
 
@@ -204,39 +204,39 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_List : System.Web
     public void BuildQuery(MyQuery query)
     {
         if (Request["df_id"] != null && Request["df_id"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_idParam(), new Guid(Request["df_id"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_idParam(), new Guid(Request["df_id"].ToString().Trim()), OperType.Equals);
 
 
         if (Request["df_dcid"] != null && Request["df_dcid"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_dcidParam(), new Guid(Request["df_dcid"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_dcidParam(), new Guid(Request["df_dcid"].ToString().Trim()), OperType.Equals);
 
 
         if (Request["df_urid"] != null && Request["df_urid"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_uridParam(), new Guid(Request["df_urid"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_uridParam(), new Guid(Request["df_urid"].ToString().Trim()), OperType.Equals);
 
 
         if (Request["df_index"] != null && Request["df_index"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_indexParam(), Convert.ToInt32(Request["df_index"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_indexParam(), Convert.ToInt32(Request["df_index"].ToString().Trim()), OperType.Equals);
 
 
         if (Request["df_name"] != null && Request["df_name"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(), OperType.Contains);
 
 
         if (Request["df_size"] != null && Request["df_size"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_sizeParam(), Convert.ToInt64(Request["df_size"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_sizeParam(), Convert.ToInt64(Request["df_size"].ToString().Trim()), OperType.Equals);
 
 
         if (Request["df_path"] != null && Request["df_path"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_pathParam(), Request["df_path"].ToString().Trim(), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_pathParam(), Request["df_path"].ToString().Trim(), OperType.Equals);
 
 
         if (Request["df_cdate"] != null && Request["df_cdate"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_cdateParam(), DateTime.Parse(Request["df_cdate"].ToString().Trim()), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_cdateParam(), DateTime.Parse(Request["df_cdate"].ToString().Trim()), OperType.Equals);
 
 
         if (Request["df_note"] != null && Request["df_note"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_noteParam(), Request["df_note"].ToString().Trim(), OperType.Equal);
+            query.AddParam(disk_ResourceFile_DAL.df_noteParam(), Request["df_note"].ToString().Trim(), OperType.Equals);
 
 
         //目录多选
@@ -261,17 +261,17 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_List : System.Web
 
         //上传人
         if (Request["df_user"] != null && Request["df_user"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_user_DAL.ur_nameParam(), Request["df_user"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_user_DAL.ur_nameParam(), Request["df_user"].ToString().Trim(), OperType.Contains);
 
         //查询编号
         if (Request["df_code"] != null && Request["df_code"].ToString().Trim() != string.Empty)
-            query.AddParam(disk_ResourceFile_DAL.df_codeParam(), Request["df_code"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_ResourceFile_DAL.df_codeParam(), Request["df_code"].ToString().Trim(), OperType.Contains);
 
 
         if (Request["df_Recommend"] != null && Request["df_Recommend"].ToString().Trim() != string.Empty
             && Request["df_Recommend"].ToString() != "false")
             query.AddParam(disk_ResourceFile_DAL.df_RecommendParam(), 
-                Convert.ToBoolean(Request["df_Recommend"].ToString().Trim()), OperType.Equal);
+                Convert.ToBoolean(Request["df_Recommend"].ToString().Trim()), OperType.Equals);
 
     }
 }

@@ -142,9 +142,9 @@ public partial class disk_Admin_ResourceScore_disk_rescourceScore_List : System.
         if (Request["rs_date"] != null && Request["rs_date"].ToString().Trim() != "")
             query.AddParam(disk_ResourceScore_DAL.rs_dateParam(), DateTime.Parse(Request["rs_date"].ToString().Trim()));
         if (Request["ur_name"] != null && Request["ur_name"].ToString().Trim() != "")
-            query.AddParam(disk_user_DAL.ur_nameParam(), Request["ur_name"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_user_DAL.ur_nameParam(), Request["ur_name"].ToString().Trim(), OperType.Contains);
         if (Request["df_name"] != null && Request["df_name"].ToString().Trim() != "")
-            query.AddParam(disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(), OperType.Contains);
     }
     #endregion
 

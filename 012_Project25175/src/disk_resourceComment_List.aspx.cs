@@ -135,29 +135,29 @@ public partial class disk_Admin_ResourceComment_disk_resourceComment_List : Syst
     {
        
 if (Request["rc_id"]!=null  && Request["rc_id"].ToString ().Trim ()!=string.Empty)
-query.AddParam(disk_ResourceComment_DAL.rc_idParam(),new Guid(Request["rc_id"].ToString ().Trim()),OperType.Equal);
+query.AddParam(disk_ResourceComment_DAL.rc_idParam(),new Guid(Request["rc_id"].ToString ().Trim()),OperType.Equals);
 	  
 if (Request["rc_index"]!=null  && Request["rc_index"].ToString ().Trim ()!=string.Empty)
-query.AddParam(disk_ResourceComment_DAL.rc_indexParam(),Convert.ToInt32(Request["rc_index"].ToString().Trim()), OperType.Equal);
+query.AddParam(disk_ResourceComment_DAL.rc_indexParam(),Convert.ToInt32(Request["rc_index"].ToString().Trim()), OperType.Equals);
 	  
 if (Request["rc_comment"]!=null  && Request["rc_comment"].ToString ().Trim ()!=string.Empty)
-query.AddParam(disk_ResourceComment_DAL.rc_commentParam(),Request["rc_comment"].ToString().Trim(), OperType.Equal);
+query.AddParam(disk_ResourceComment_DAL.rc_commentParam(),Request["rc_comment"].ToString().Trim(), OperType.Equals);
 	  
 if (Request["rc_dfid"]!=null  && Request["rc_dfid"].ToString ().Trim ()!=string.Empty)
-query.AddParam(disk_ResourceComment_DAL.rc_dfidParam(),new Guid(Request["rc_dfid"].ToString ().Trim()),OperType.Equal);
+query.AddParam(disk_ResourceComment_DAL.rc_dfidParam(),new Guid(Request["rc_dfid"].ToString ().Trim()),OperType.Equals);
 	  
 if (Request["rc_urid"]!=null  && Request["rc_urid"].ToString ().Trim ()!=string.Empty)
-query.AddParam(disk_ResourceComment_DAL.rc_uridParam(),new Guid(Request["rc_urid"].ToString ().Trim()),OperType.Equal);
+query.AddParam(disk_ResourceComment_DAL.rc_uridParam(),new Guid(Request["rc_urid"].ToString ().Trim()),OperType.Equals);
 	  
 if (Request["rc_cdate"]!=null  && Request["rc_cdate"].ToString ().Trim ()!=string.Empty)
-query.AddParam(disk_ResourceComment_DAL.rc_cdateParam(), DateTime.Parse(Request["rc_cdate"].ToString().Trim()), OperType.Equal);
+query.AddParam(disk_ResourceComment_DAL.rc_cdateParam(), DateTime.Parse(Request["rc_cdate"].ToString().Trim()), OperType.Equals);
 	  
         if (Request["ur_name"]!=null  && Request["ur_name"].ToString ().Trim ()!=string.Empty)
-query.AddParam(disk_user_DAL.ur_nameParam(),Request["ur_name"].ToString().Trim(), OperType.Like);
+query.AddParam(disk_user_DAL.ur_nameParam(),Request["ur_name"].ToString().Trim(), OperType.Contains);
 if (Request["df_user"]!=null  && Request["df_user"].ToString().Trim()!=string.Empty)
-query.AddParam(disk_user_DAL.ur_nameParam(),Request["df_user"].ToString().Trim(), OperType.Like);
+query.AddParam(disk_user_DAL.ur_nameParam(),Request["df_user"].ToString().Trim(), OperType.Contains);
 if (Request["df_name"]!=null  && Request["df_name"].ToString().Trim()!=string.Empty)
-query.AddParam(disk_ResourceFile_DAL.df_nameParam(),Request["df_name"].ToString().Trim(), OperType.Like);
+query.AddParam(disk_ResourceFile_DAL.df_nameParam(),Request["df_name"].ToString().Trim(), OperType.Contains);
 	  
     }  
 

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using WebDisk_BLL;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -8,9 +11,21 @@ using System.Web.UI.WebControls.WebParts;
 public partial class disk__admin_manager_disk_AuthoritySet : System.Web.UI.Page
 {
     /// <summary>
-    /// These page-level strings default to "false" and are written unchanged into the markup.
+    /// These page-level strings default to "false", are set by Page_Load and written into the markup.
     /// </summary>
     public string add = "false";
     public string edit = "false";
     public string remove = "false";
+
+    /// <summary>
+    /// 按当前用户的权限设置添加、修改、删除按钮
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        List<string> authority = new disk_user_BLL().IsExistAuthority(Authority.Or, false,
+            Authority.disk_AuthoritySet_Add, Authority.disk_AuthoritySet_Delete, Authority.disk_AuthoritySet_Edit);
+        if (authority.Contains(Authority.disk_AuthoritySet_Add)) this.add = "true";
+        if (authority.Contains(Authority.disk_AuthoritySet_Edit)) this.edit = "true";
+        if (authority.Contains(Authority.disk_AuthoritySet_Delete)) this.remove = "true";
+    }
 }

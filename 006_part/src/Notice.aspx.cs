@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -16,4 +18,16 @@ public partial class disk__admin_manager_disk_Notice : System.Web.UI.Page
     public string add = "false";
     public string edit = "false";
     public string remove = "false";
+
+    /// <summary>
+    /// 按当前用户的权限设置添加、修改、删除按钮
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        List<string> authority = new disk_user_BLL().IsExistAuthority(Authority.Or, false,
+            Authority.disk_Notice_Add, Authority.disk_Notice_Delete, Authority.disk_Notice_Edit);
+        if (authority.Contains(Authority.disk_Notice_Add)) this.add = "true";
+        if (authority.Contains(Authority.disk_Notice_Edit)) this.edit = "true";
+        if (authority.Contains(Authority.disk_Notice_Delete)) this.remove = "true";
+    }
 }

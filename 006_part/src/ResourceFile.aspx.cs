@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Text;
 using System.Web;
 using System.Web.Security;
@@ -14,6 +16,18 @@ public partial class disk__admin_manager_disk_ResourceFile : System.Web.UI.Page
     public string add = "false";
     public string edit = "false";
     public string remove = "false";
+
+    /// <summary>
+    /// 按当前用户的权限设置添加、修改、删除按钮
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        List<string> authority = new disk_user_BLL().IsExistAuthority(Authority.Or, false,
+            Authority.disk_ResourceFile_Add, Authority.disk_ResourceFile_Delete, Authority.disk_ResourceFile_Edit);
+        if (authority.Contains(Authority.disk_ResourceFile_Add)) this.add = "true";
+        if (authority.Contains(Authority.disk_ResourceFile_Edit)) this.edit = "true";
+        if (authority.Contains(Authority.disk_ResourceFile_Delete)) this.remove = "true";
+    }
 
     public string bindTerm()
     {

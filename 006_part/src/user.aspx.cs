@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using WebDisk_BLL;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -9,9 +12,21 @@ public partial class disk__admin_manager_disk_user : System.Web.UI.Page
 {
 
     /// <summary>
-    /// All three action flags start as the string "false"; nothing here sets them to anything else.
+    /// All three action flags start as the string "false"; Page_Load sets them from the user's rights.
     /// </summary>
     public string add = "false";
     public string edit = "false";
     public string remove = "false";
+
+    /// <summary>
+    /// 按当前用户的权限设置添加、修改、删除按钮
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        List<string> authority = new disk_user_BLL().IsExistAuthority(Authority.Or, false,
+            Authority.disk_User_ADD, Authority.disk_User_Delete, Authority.disk_User_Edit);
+        if (authority.Contains(Authority.disk_User_ADD)) this.add = "true";
+        if (authority.Contains(Authority.disk_User_Edit)) this.edit = "true";
+        if (authority.Contains(Authority.disk_User_Delete)) this.remove = "true";
+    }
 }

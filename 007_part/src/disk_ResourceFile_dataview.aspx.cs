@@ -149,7 +149,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_dat
         }
         if (Request["df_name"] != null && Request["df_name"].ToString().Trim() != string.Empty)
         {
-            query.AddParam(disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(), OperType.Like);
+            query.AddParam(disk_ResourceFile_DAL.df_nameParam(), Request["df_name"].ToString().Trim(), OperType.Contains);
         }
         if (Request["df_size"] != null && Request["df_size"].ToString().Trim() != string.Empty)
         {

@@ -111,7 +111,7 @@ public partial class disk__admin_manager_disk_user_disk_user_setAS : System.Web.
                     conn.Open();
                     SqlTransaction Tran = conn.BeginTransaction();
                     bll.DeleteUserAll(urID, Tran);
-                    bll.AddList(list.Split(','), urID, Tran);
+                    bll.AddList(list.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries), urID, Tran);
 
 
                     Tran.Commit();

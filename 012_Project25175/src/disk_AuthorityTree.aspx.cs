@@ -60,7 +60,7 @@ public partial class disk__admin_manager_disk_AuthoritySet_disk_AuthorityTree : 
                 MyQuery fau_q = new MyQuery(new MyFrom(disk_FunAuthority_DAL.TableName));
                 fau_q.AddColumn("*");
                 fau_q.AddOrder(disk_FunAuthority_DAL.fa_sort);
-                fau_q.AddParam(disk_FunAuthority_DAL.fa_fidParam(), f.f_id, OperType.Eq);
+                fau_q.AddParam(disk_FunAuthority_DAL.fa_fidParam(), f.f_id, OperType.Equals);
                 // One query per function fetches its authorities in fa_sort order.
                 List<disk_FunAuthority_Model> fauth_list = Fuauts.DataTableToList(Fuauts.Query(fau_q));
                 foreach (var f_link in fauth_list)

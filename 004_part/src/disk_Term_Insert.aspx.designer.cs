@@ -1,0 +1,4 @@
+public partial class disk__admin_manager_disk_Term_disk_Term_Insert
+{
+    protected global::System.Web.UI.WebControls.TextBox txtt_name;
+}

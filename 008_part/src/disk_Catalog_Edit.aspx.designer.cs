@@ -1,0 +1,10 @@
+public partial class disk__admin_manager_disk_Catalog_disk_Catalog_Edit
+{
+    protected global::System.Web.UI.WebControls.TextBox txt_parent;
+
+    protected global::System.Web.UI.WebControls.TextBox txtdc_name;
+
+    protected global::System.Web.UI.WebControls.TextBox txtdc_sort;
+
+    protected global::System.Web.UI.WebControls.CheckBox chkdc_show;
+}

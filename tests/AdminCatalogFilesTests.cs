@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using WebDisk_BLL;
 using Xunit;
+using static WebDisk.Tests.Site;
 
 namespace WebDisk.Tests
 {
@@ -15,17 +16,6 @@ namespace WebDisk.Tests
         const string A = "/disk/Admin/AuthoritySet/", C = "/disk/Admin/Catalog/", F = "/disk/Admin/ResourceFile/",
             Tree = "/disk/_admin/manager/disk_Catalog/disk_Catalog_Tree.aspx";
         readonly Site admin = Site.As(TestData.Admin);
-
-        static string Uniq() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
-
-        static Dictionary<string, string> Form(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
-        static string Match(string text, string pattern) { return Regex.Match(text, pattern).Groups[1].Value; }
 
         /// <summary>A user added on disk_user_Insert.aspx, holding the permission set named set (if any).</summary>
         Guid AddUser(string set = null)

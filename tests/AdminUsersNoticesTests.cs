@@ -4,6 +4,7 @@ using System.Text.RegularExpressions;
 using WebDisk_BLL;
 using WebDisk_Model;
 using Xunit;
+using static WebDisk.Tests.Site;
 
 namespace WebDisk.Tests
 {
@@ -12,15 +13,6 @@ namespace WebDisk.Tests
     {
         static readonly Guid Admin = TestData.Admin;
         const string U = "/disk/Admin/user/", N = "/disk/Admin/notice/";
-
-        static string Uniq() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
-
-        static Dictionary<string, string> Form(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
 
         /// <summary>Ticks the CheckBoxList box labelled text, as a browser posts it.</summary>
         static Dictionary<string, string> Tick(Dictionary<string, string> f, string page, string text)

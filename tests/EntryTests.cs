@@ -6,21 +6,13 @@ using System.Text.RegularExpressions;
 using WebDisk_BLL;
 using WebDisk_Model;
 using Xunit;
+using static WebDisk.Tests.Site;
 
 namespace WebDisk.Tests
 {
     /// <summary>The entry pages through the running site: captcha, logins, Exit, licence registration, enrolment, password recovery.</summary>
     public class EntryTests
     {
-        static string Uniq() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
-
-        static Dictionary<string, string> Form(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
         /// <summary>A user added through the BLL (password and answer are encrypted by Add).</summary>
         static disk_user_Model AddUser(string phone = null)
         {

@@ -6,6 +6,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using WebDisk_BLL;
 using Xunit;
+using static WebDisk.Tests.Site;
 
 namespace WebDisk.Tests
 {
@@ -14,17 +15,6 @@ namespace WebDisk.Tests
     {
         const string M = "/disk/_admin/manager/", C = M + "disk_Catalog/", F = M + "disk_ResourceFile/", T = M + "disk_Term/";
         readonly Site admin = Site.As(TestData.Admin);
-
-        static string Uniq() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
-
-        static Dictionary<string, string> Form(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
-
-        static string Match(string text, string pattern) { return Regex.Match(text, pattern).Groups[1].Value; }
 
         /// <summary>The current term's id; when none is set, a term is added and made current on the Term pages.</summary>
         string CurrentTerm()

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using WebDisk_BLL;
 using Xunit;
+using static WebDisk.Tests.Site;
 
 namespace WebDisk.Tests
 {
@@ -11,15 +12,6 @@ namespace WebDisk.Tests
     {
         const string M = "/disk/_admin/manager/";
         static readonly Site Admin = Site.As(TestData.Admin);
-
-        static string Uniq() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
-
-        static Dictionary<string, string> Form(params string[] kv)
-        {
-            Dictionary<string, string> d = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
-            return d;
-        }
 
         /// <summary>The id of the one dataview row whose field is value (filtered by that field).</summary>
         static string Row(string dataview, string field, string value)

@@ -71,6 +71,18 @@ namespace WebDisk.Tests
             return Send(HttpMethod.Post, url, content);
         }
 
+        public static string Uniq() { return Guid.NewGuid().ToString("N").Substring(0, 12); }
+
+        public static Dictionary<string, string> Form(params string[] kv)
+        {
+            Dictionary<string, string> d = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) d[kv[i]] = kv[i + 1];
+            return d;
+        }
+
+        /// <summary>The first group of pattern's first match in text, or "".</summary>
+        public static string Match(string text, string pattern) { return Regex.Match(text, pattern).Groups[1].Value; }
+
         public static Dictionary<string, string> Hidden(string html)
         {
             Dictionary<string, string> d = new Dictionary<string, string>();

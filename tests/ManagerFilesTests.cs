@@ -104,9 +104,10 @@ namespace WebDisk.Tests
         }
 
         [Fact]
-        public void UploadRefusedWithoutCurrentTerm()
+        public void UploadRefusedOverTenMegabytesOrWithoutCurrentTerm()
         {
             string term = CurrentTerm();
+            Assert.Contains("资源文件最大上传10M", Site.Text(Upload(admin, AddCatalog("c" + Uniq()), "b" + Uniq(), new byte[10 * 1024 * 1024 + 512 * 1024])));
             admin.Get(T + "disk_Term_SetShow.aspx?column=t_current&show=false&id=" + term);
             try { Assert.Contains("请先设置一个当前学期！", admin.Get(F + "disk_ResourceFile_Insert.aspx")); }
             finally { admin.Get(T + "disk_Term_SetShow.aspx?column=t_current&show=true&id=" + term); }

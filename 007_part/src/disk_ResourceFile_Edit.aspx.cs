@@ -80,7 +80,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Edi
             return;
         }
 
-        float contentLength = (float)Math.Round((float)(InputFile.ContentLength / 1024 / 1024), 1);
+        float contentLength = (float)Math.Round((float)(InputFile.ContentLength / 1024.0 / 1024.0), 1);
 
         if (contentLength > 10)
         {

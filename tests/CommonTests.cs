@@ -20,6 +20,17 @@ namespace WebDisk.Tests
             return HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/disk/Admin/list.aspx", query), new HttpResponse(new StringWriter()));
         }
 
+        /// <summary>
+        /// Runs a test that needs an HttpContext in an AppDomain of its own: once Mono's System.Web starts in a
+        /// domain, that domain reads connection strings from machine.config instead of the tests' App.config.
+        /// </summary>
+        static void InOwnDomain(CrossAppDomainDelegate test)
+        {
+            AppDomain domain = AppDomain.CreateDomain("web", null, AppDomain.CurrentDomain.SetupInformation);
+            try { domain.DoCallBack(test); }
+            finally { AppDomain.Unload(domain); }
+        }
+
         [Fact]
         public void EncryptIsDeterministicRoundTripsAndFitsUrPass()
         {
@@ -36,19 +47,22 @@ namespace WebDisk.Tests
         [Fact]
         public void LoginCookieRoundTripsAndBadCookieReadsEmpty()
         {
-            string id = Guid.NewGuid().ToString();
-            Context("");
-            CookieEncrypt.SetEncryptedCookie("diskMyUserKey", id);
-            string value = HttpContext.Current.Response.Cookies["diskMyUserKey"].Value;
-            Assert.Equal(CookieEncrypt.CookieValue(id), value);
-            Assert.Matches("^[A-Za-z0-9._-]+$", value);
+            InOwnDomain(() =>
+            {
+                string id = Guid.NewGuid().ToString();
+                Context("");
+                CookieEncrypt.SetEncryptedCookie("diskMyUserKey", id);
+                string value = HttpContext.Current.Response.Cookies["diskMyUserKey"].Value;
+                Assert.Equal(CookieEncrypt.CookieValue(id), value);
+                Assert.Matches("^[A-Za-z0-9._-]+$", value);
 
-            Context("").Request.Cookies.Add(new HttpCookie("diskMyUserKey", value));
-            Assert.Equal(id, CookieEncrypt.GetEncryptedCookieValue("diskMyUserKey"));
-            Context("").Request.Cookies.Add(new HttpCookie("diskMyUserKey", "forged"));
-            Assert.Equal("", CookieEncrypt.GetEncryptedCookieValue("diskMyUserKey"));
-            Context("");
-            Assert.Equal("", CookieEncrypt.GetEncryptedCookieValue("diskMyUserKey"));
+                Context("").Request.Cookies.Add(new HttpCookie("diskMyUserKey", value));
+                Assert.Equal(id, CookieEncrypt.GetEncryptedCookieValue("diskMyUserKey"));
+                Context("").Request.Cookies.Add(new HttpCookie("diskMyUserKey", "forged"));
+                Assert.Equal("", CookieEncrypt.GetEncryptedCookieValue("diskMyUserKey"));
+                Context("");
+                Assert.Equal("", CookieEncrypt.GetEncryptedCookieValue("diskMyUserKey"));
+            });
         }
 
         [Fact]
@@ -61,12 +75,15 @@ namespace WebDisk.Tests
         [Fact]
         public void PageBarLinksKeepQueryAndChangePage()
         {
-            Context("key=a%26b&page=3");
-            Literal lit = new Literal();
-            StaticOper.markPageNav(new Page(), lit, 95, 3, 10, 2, 2);
-            string[] links = Regex.Matches(lit.Text, "href=\"\\?([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-            Assert.Equal(new[] { 1, 2, 1, 2, 4, 5, 4, 10 }.Select(p => "key=a%26b&page=" + p), links);
-            Assert.Contains("共95条记录 第3/10页", lit.Text);
+            InOwnDomain(() =>
+            {
+                Context("key=a%26b&page=3");
+                Literal lit = new Literal();
+                StaticOper.markPageNav(new Page(), lit, 95, 3, 10, 2, 2);
+                string[] links = Regex.Matches(lit.Text, "href=\"\\?([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+                Assert.Equal(new[] { 1, 2, 1, 2, 4, 5, 4, 10 }.Select(p => "key=a%26b&page=" + p), links);
+                Assert.Contains("共95条记录 第3/10页", lit.Text);
+            });
         }
     }
 }

@@ -18,15 +18,7 @@ namespace WebDisk.Tests
         readonly Site admin = Site.As(TestData.Admin);
 
         /// <summary>A user added on disk_user_Insert.aspx, holding the permission set named set (if any).</summary>
-        Guid AddUser(string set = null)
-        {
-            string url = "/disk/Admin/user/disk_user_Insert.aspx", page = admin.Get(url), user = "u" + Uniq();
-            Dictionary<string, string> f = Form("txtname", user, "txtuser", user, "txtpassword", "p", "chkur_isLogin", "on");
-            Match box = Regex.Match(page, "name=\"(dllAuthority\\$\\d+)\" value=\"([^\"]*)\"[^<]*<label[^>]*>" + set + "<");
-            if (set != null) f[box.Groups[1].Value] = box.Groups[2].Value;   // a ticked box posts its value
-            Assert.Contains("保存成功", Site.Text(admin.PostbackResponse(url, f, "BtnSubmit", page)));
-            return new disk_user_BLL().login(user, "p").ur_id;
-        }
+        Guid AddUser(string set = null) { return AdminUsersNoticesTests.AddUser(admin, "u" + Uniq(), "p", set); }
 
         /// <summary>A catalog added on disk_Catalog_Insert.aspx under parent ("-1": the root); its id from the folder tree.</summary>
         string AddCatalog(string name, string parent = "-1")
@@ -48,12 +40,6 @@ namespace WebDisk.Tests
         {
             Assert.Equal(HttpStatusCode.Found, Upload(admin, AddCatalog("c" + Uniq()), name, "a.txt", Encoding.ASCII.GetBytes("data")).StatusCode);
             return Match(List(admin, name), "disk_Down.aspx\\?id=([0-9a-f-]{36})");
-        }
-
-        byte[] Download(string path)
-        {
-            HttpResponseMessage r = admin.Send(HttpMethod.Get, path);
-            return r.StatusCode == HttpStatusCode.OK ? r.Content.ReadAsByteArrayAsync().Result : null;
         }
 
         [Fact]
@@ -114,8 +100,8 @@ namespace WebDisk.Tests
             Assert.Contains("<td>" + d1.Length + "</td>", l1);
             Assert.Matches("<td>[0-9A-F]{32}</td>", l2);
             string p1 = Match(l1, "href=\"(/disk/uploads/c1" + u + "/a_[^\"]+\\.txt)\""), p2 = Match(l2, "href=\"(/disk/uploads/c1" + u + "/c2" + u + "/b_[^\"]+\\.pdf)\"");
-            Assert.Equal(d1, Download(p1));
-            Assert.Equal(d2, Download(p2));
+            Assert.Equal(d1, admin.Download(p1));
+            Assert.Equal(d2, admin.Download(p2));
             Assert.Contains("存在资源", admin.Get(C + "disk_Catalog_List.aspx?deleteid=" + c2));
 
             Assert.Contains("保存成功", Site.Text(admin.Upload(F + "disk_recourceFile_Edit.aspx?id=" + id2,
@@ -123,14 +109,14 @@ namespace WebDisk.Tests
             l2 = List(admin, "f2" + u);
             string p3 = Match(l2, "href=\"(/disk/uploads/c1" + u + "/c2" + u + "/c_[^\"]+\\.txt)\"");
             Assert.Contains("<td>code" + u + "</td>", l2);
-            Assert.Null(Download(p2));
-            Assert.Equal(d3, Download(p3));
+            Assert.Null(admin.Download(p2));
+            Assert.Equal(d3, admin.Download(p3));
 
             Assert.Contains("已删除该项的资源文件", admin.Get(F + "disk_recourceFile_List.aspx?deleteFile=" + id2));
-            Assert.Null(Download(p3));
+            Assert.Null(admin.Download(p3));
             Assert.Contains("共1条记录", List(admin, "f2" + u));
             Assert.Contains("已删除该项", admin.Get(F + "disk_recourceFile_List.aspx?deleteid=" + Match(l1, "disk_Down.aspx\\?id=([0-9a-f-]{36})")));
-            Assert.Null(Download(p1));
+            Assert.Null(admin.Download(p1));
             Assert.Contains("共0条记录", List(admin, "f1" + u));
         }
 

@@ -23,7 +23,7 @@ namespace WebDisk.Tests
         }
 
         /// <summary>Adds a user on disk_user_Insert.aspx, ticking the permission set named set; its id from disk_user_BLL.login.</summary>
-        static Guid AddUser(Site s, string user, string pass, string set = null)
+        internal static Guid AddUser(Site s, string user, string pass, string set = null)
         {
             string url = U + "disk_user_Insert.aspx", page = s.Get(url);
             Dictionary<string, string> f = Form("txtname", "T" + user, "txtuser", user, "txtpassword", pass, "chkur_isLogin", "on", "txt_content", "");

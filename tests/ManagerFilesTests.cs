@@ -55,12 +55,6 @@ namespace WebDisk.Tests
 
         string Path(string id) { return Match(Rows("df_id=" + id), "\"df_path\":\"([^\"]*)\""); }
 
-        byte[] Download(string path)
-        {
-            HttpResponseMessage r = admin.Send(HttpMethod.Get, path);
-            return r.StatusCode == HttpStatusCode.OK ? r.Content.ReadAsByteArrayAsync().Result : null;
-        }
-
         [Fact]
         public void CatalogsAddUnderParentEditAndHide()
         {
@@ -97,7 +91,7 @@ namespace WebDisk.Tests
             Assert.Contains("\"dc_name\":\"c" + u + "\"", rows);
             Assert.Contains("\"df_name\":\"f" + u + "\",\"df_Recommend\":\"False\",\"df_size\":\"2.00 KB\"", rows);
             Assert.Contains("\"t_name\":\"" + Match(admin.Get(T + "disk_Term_dataview.aspx?rows=1&page=1&t_id=" + term), "\"t_name\":\"([^\"]*)\"") + "\"", rows);
-            Assert.Equal(data, Download(Path(id)));
+            Assert.Equal(data, admin.Download(Path(id)));
             Assert.Contains("\"total\":0", Rows("catalog=" + other + "&df_name=f" + u));
             Assert.Contains("\"total\":0", Rows("df_term=" + other + "&df_name=f" + u));
             Assert.Contains("<option value=\"" + term + "\">", admin.Get(M + "disk_ResourceFile.aspx"));
@@ -145,8 +139,8 @@ namespace WebDisk.Tests
             Assert.Contains("window.opener.reload()", Site.Text(admin.Upload(F + "disk_ResourceFile_Edit.aspx?id=" + id,
                 Form("txtdf_name", "g" + u, "ddldf_dcid", c, "ddlTerm", CurrentTerm(), "txtdf_code", "k", "txtdf_note", ""), "InputFile", "b.txt", data, "btnSubmit")));
             Assert.Contains("\"df_name\":\"g" + u + "\",\"df_Recommend\":\"False\",\"df_size\":\"8 byte\"", Rows("df_id=" + id));
-            Assert.Null(Download(old));
-            Assert.Equal(data, Download(Path(id)));
+            Assert.Null(admin.Download(old));
+            Assert.Equal(data, admin.Download(Path(id)));
         }
 
         [Fact]
@@ -154,10 +148,10 @@ namespace WebDisk.Tests
         {
             string u = Uniq(), c = AddCatalog("c" + u), a = NewFile("a" + u, c), b = NewFile("b" + u, c), pa = Path(a), pb = Path(b);
             Assert.Contains("已删除该项的资源文件", admin.Get(F + "disk_ResourceFile_Delete.aspx?deleteFile=" + a));
-            Assert.Null(Download(pa));
+            Assert.Null(admin.Download(pa));
             Assert.Contains("\"df_path\":\"\"", Rows("df_id=" + a));
             Assert.Contains("\"data\":1", admin.Get(F + "disk_ResourceFile_Delete.aspx?deleteList=" + b));
-            Assert.Null(Download(pb));
+            Assert.Null(admin.Download(pb));
             Assert.Contains("\"total\":1", Rows("catalog=" + c));
         }
 

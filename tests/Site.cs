@@ -43,6 +43,13 @@ namespace WebDisk.Tests
 
         public string Get(string url) { return Text(Send(HttpMethod.Get, url)); }
 
+        /// <summary>The bytes at url, or null when it is not there.</summary>
+        public byte[] Download(string url)
+        {
+            HttpResponseMessage r = Send(HttpMethod.Get, url);
+            return r.StatusCode == HttpStatusCode.OK ? r.Content.ReadAsByteArrayAsync().Result : null;
+        }
+
         public static string Text(HttpResponseMessage r) { return r.Content.ReadAsStringAsync().Result; }
 
         /// <summary>Posts the form of the page at url back to it: its hidden and given fields, as the named button would.</summary>

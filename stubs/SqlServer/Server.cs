@@ -271,9 +271,8 @@ namespace SqlServer
             else if ((m = Regex.Match(s, @"^restore\s+database\s+\[?(\w+)\]?\s+from\s+disk\s*=\s*(.+?)(\s+with\s+\w+)?$", I)).Success)
             {
                 string db = m.Groups[1].Value, file = Arg(m.Groups[2].Value, ps);
-                lock (Program.Sessions)
-                    if (Program.Sessions.Values.Any(x => x.Db != null && x.Db.Equals(db, StringComparison.OrdinalIgnoreCase)))
-                        throw new SqlError(3101, "Exclusive access could not be obtained because the database is in use.");
+                if (SpidsOn(db).Count > 0)
+                    throw new SqlError(3101, "Exclusive access could not be obtained because the database is in use.");
                 if (!File.Exists(file)) throw new SqlError(3201, "Cannot open backup device '" + file + "'.");
                 using var src = Program.Connect(file, true);
                 using var dst = Program.Open(db);
@@ -281,9 +280,7 @@ namespace SqlServer
             }
             else if ((m = Regex.Match(s, @"sysprocesses.*\bname\s*=\s*N?'([^']*)'", I)).Success)
             {
-                List<short> spids;
-                lock (Program.Sessions)
-                    spids = Program.Sessions.Values.Where(x => x.Db != null && x.Db.Equals(m.Groups[1].Value, StringComparison.OrdinalIgnoreCase)).Select(x => x.Spid).ToList();
+                List<short> spids = SpidsOn(m.Groups[1].Value);
                 var cols = new List<Column> { new Column { Name = "spid", Kind = Kind.Int2 } };
                 o.ColMetadata(cols);
                 foreach (short sp in spids) o.Row(cols, new object[] { sp });
@@ -304,6 +301,13 @@ namespace SqlServer
                 return;
             }
             o.Done(done, Tds.More, 0, 0);
+        }
+
+        /// <summary>The spids of the open sessions whose current database is db.</summary>
+        static List<short> SpidsOn(string db)
+        {
+            lock (Program.Sessions)
+                return Program.Sessions.Values.Where(x => x.Db != null && x.Db.Equals(db, StringComparison.OrdinalIgnoreCase)).Select(x => x.Spid).ToList();
         }
 
         static string Arg(string expr, List<KeyValuePair<string, object>> ps)

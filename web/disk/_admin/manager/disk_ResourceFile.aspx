@@ -34,7 +34,7 @@
             });
         }
         var buttons = [];
-        if (add) buttons.push({ text: '上传', handler: function () { var n = $('#tree').tree('getSelected'); openWin('disk_ResourceFile/disk_ResourceFile_Insert.aspx' + (n && n.id != '-1' ? '?id=' + n.id : '')); } });
+        if (add) buttons.push({ text: '上传', handler: function () { var n = $('#tree').tree('getSelected'); location.href = 'disk_ResourceFile/disk_ResourceFile_Insert.aspx' + (n && n.id != '-1' ? '?id=' + n.id : ''); } });
         if (edit) buttons.push({ text: '修改', handler: function () { editRow('disk_ResourceFile/disk_ResourceFile_Edit.aspx?id='); } });
         if (remove) buttons.push({ text: '删除', handler: function () { removeRows('disk_ResourceFile/disk_ResourceFile_Delete.aspx'); } });
         if (remove) buttons.push({ text: '删除文件', handler: deleteFile });

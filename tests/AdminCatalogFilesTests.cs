@@ -114,6 +114,7 @@ namespace WebDisk.Tests
 
             Assert.Contains("已删除该项的资源文件", admin.Get(F + "disk_recourceFile_List.aspx?deleteFile=" + id2));
             Assert.Null(admin.Download(p3));
+            Assert.DoesNotMatch(DownloadLink, admin.Get(F + "disk_Down.aspx?id=" + id2));
             Assert.Contains("共1条记录", List(admin, "f2" + u));
             Assert.Contains("已删除该项", admin.Get(F + "disk_recourceFile_List.aspx?deleteid=" + Match(l1, "disk_Down.aspx\\?id=([0-9a-f-]{36})")));
             Assert.Null(admin.Download(p1));
@@ -161,6 +162,7 @@ namespace WebDisk.Tests
             page = admin.Postback(url, Form("__EVENTTARGET", "PagerButtom", "__EVENTARGUMENT", "2"), null);
             Assert.Equal(1, Regex.Matches(page, "class=\"comment\"").Count);
             Assert.Contains("comment0<", page);
+            Assert.Equal(Encoding.ASCII.GetBytes("data"), admin.Download(Match(page, DownloadLink)));   // the file, still offered after a postback
         }
 
         [Fact]

@@ -150,6 +150,7 @@ namespace WebDisk.Tests
             Assert.Contains("已删除该项的资源文件", admin.Get(F + "disk_ResourceFile_Delete.aspx?deleteFile=" + a));
             Assert.Null(admin.Download(pa));
             Assert.Contains("\"df_path\":\"\"", Rows("df_id=" + a));
+            Assert.DoesNotMatch(DownloadLink, admin.Get(F + "disk_Down.aspx?id=" + a));
             Assert.Contains("\"data\":1", admin.Get(F + "disk_ResourceFile_Delete.aspx?deleteList=" + b));
             Assert.Null(admin.Download(pb));
             Assert.Contains("\"total\":1", Rows("catalog=" + c));
@@ -158,7 +159,8 @@ namespace WebDisk.Tests
         [Fact]
         public void DetailPageRatesAndPagesComments()
         {
-            string name = "f" + Uniq(), url = F + "disk_Down.aspx?id=" + NewFile(name);
+            byte[] data = Encoding.ASCII.GetBytes("data");
+            string name = "f" + Uniq(), url = F + "disk_Down.aspx?id=" + NewFile(name, null, data);
             admin.Postback(url, Form("hfScore", "5"), "btnSubmit");
             admin.Postback(url, Form("hfScore", "4"), "btnSubmit");
             for (int i = 0; i < 11; i++) admin.Postback(url, Form("txtPj", "comment" + i), "btnSubmit");
@@ -167,7 +169,9 @@ namespace WebDisk.Tests
             Assert.Matches("<input[^>]*hfAvgScore[^>]*value=\"4.0\"", page);
             Assert.Contains("comment10<", page);
             Assert.DoesNotContain("comment0<", page);
-            Assert.Contains("comment0<", admin.Postback(url, Form("__EVENTTARGET", "PagerButtom", "__EVENTARGUMENT", "2"), null));
+            page = admin.Postback(url, Form("__EVENTTARGET", "PagerButtom", "__EVENTARGUMENT", "2"), null);
+            Assert.Contains("comment0<", page);
+            Assert.Equal(data, admin.Download(Match(page, DownloadLink)));   // the file, still offered after a postback
         }
 
         [Fact]

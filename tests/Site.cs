@@ -87,6 +87,9 @@ namespace WebDisk.Tests
             return d;
         }
 
+        /// <summary>The address of a detail page's (disk_Down) 下载 link: Match(page, DownloadLink).</summary>
+        public const string DownloadLink = "<a href=\"([^\"]+)\">下载</a>";
+
         /// <summary>The first group of pattern's first match in text, or "".</summary>
         public static string Match(string text, string pattern) { return Regex.Match(text, pattern).Groups[1].Value; }
 

@@ -22,6 +22,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_Down : System.We
                 disk_ResourceFile_BLL rfb = new disk_ResourceFile_BLL();
                 disk_ResourceFile_Model model = rfb.GetModel(new Guid(Request["id"].ToString()));
                 ViewState["rfid"] = model.df_id.ToString();
+                ViewState["did"] = model.df_path;
                 labName.Text = model.df_name;
                 litNote.Text = model.df_note;
                 disk_ResourceScore_BLL rsb = new disk_ResourceScore_BLL();
@@ -35,6 +36,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_Down : System.We
              
             }
         }
+        did = Convert.ToString(ViewState["did"]); //下载地址
     }
     /// <summary>
     /// 绑定评价数据

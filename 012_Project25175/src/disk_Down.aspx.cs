@@ -25,6 +25,7 @@ public partial class disk_Admin_ResourceFile_disk_Down : System.Web.UI.Page
             disk_ResourceFile_BLL rfBll = new disk_ResourceFile_BLL();
             WebDisk_Model.disk_ResourceFile_Model rf = rfBll.GetModel(new Guid(Request["id"].ToString()));
             this.ViewState["rfid"] = rf.df_id.ToString();
+            this.ViewState["did"] = rf.df_path;
 
             labName.Text = rf.df_name;
             litNote.Text = rf.df_note;
@@ -40,6 +41,7 @@ public partial class disk_Admin_ResourceFile_disk_Down : System.Web.UI.Page
 
             BindData();
         }
+        did = Convert.ToString(this.ViewState["did"]); //下载地址
     }
 
     private void  BindData()

@@ -26,6 +26,7 @@
     <h3><asp:Label ID="labName" runat="server" /></h3>
     <div>目录：<asp:Label ID="labPath" runat="server" /></div>
     <div><asp:Literal ID="litNote" runat="server" /></div>
+    <% if (did != string.Empty) { %><div><a href="<%= did %>">下载</a></div><% } %>
     <div>平均评分：<span id="avg"></span>
         <span id="stars"><span class="star" onclick="rate(1)">★</span><span class="star" onclick="rate(2)">★</span><span class="star" onclick="rate(3)">★</span><span class="star" onclick="rate(4)">★</span><span class="star" onclick="rate(5)">★</span></span></div>
     <div>评论：<br /><asp:TextBox ID="txtPj" runat="server" TextMode="MultiLine" Rows="4" Columns="60" /></div>

@@ -151,12 +151,12 @@ namespace WebDisk.Tests
             string name = "f" + Uniq(), url = F + "disk_Down.aspx?id=" + NewFile(name);
             admin.Postback(url, Form("hfScore", "5"), "btnSubmit");
             admin.Postback(url, Form("hfScore", "4"), "btnSubmit");   // a second rating by the same user replaces the first
-            Site.As(AddUser()).Postback(url, Form("hfScore", "2"), "btnSubmit");
+            Site.As(AddUser()).Postback(url, Form("hfScore", "5"), "btnSubmit");
             for (int i = 0; i < 11; i++) admin.Postback(url, Form("txtPj", "comment" + i), "btnSubmit");
 
             string page = admin.Get(url);
             Assert.Contains(name, page);
-            Assert.Matches("<input[^>]*hfAvgScore[^>]*value=\"3.0\"", page);
+            Assert.Matches("<input[^>]*hfAvgScore[^>]*value=\"4.5\"", page);
             Assert.Equal(10, Regex.Matches(page, "class=\"comment\"").Count);
             Assert.Contains("comment10", page);
             page = admin.Postback(url, Form("__EVENTTARGET", "PagerButtom", "__EVENTARGUMENT", "2"), null);

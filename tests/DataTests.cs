@@ -128,6 +128,49 @@ namespace WebDisk.Tests
         }
 
         [Fact]
+        public void GetWhereComparesAsTheOperatorSays()
+        {
+            disk_ResourceFile_Model f = AddFileInCatalogAndTerm();
+            try { Assert.Equal(1, files.GetWhereCount(disk_ResourceFile_DAL.df_nameParam(), f.df_code, OperType.Contains)); }
+            finally { Remove(f); }
+            Guid notice = new Guid(Authority.disk_Notice_Add);
+            Assert.True(new disk_AuthoritySet_BLL().SetAuthoritySet(Authority.disk_Notice_Add, Guid.NewGuid().ToString("N"), ""));
+            Assert.DoesNotContain(new disk_AS_Authority_BLL().GetWhere(disk_AS_Authority_DAL.asa_faidParam(), notice, OperType.NotEquals), a => a.asa_faid == notice);
+        }
+
+        [Fact]
+        public void ConfigEntryDeletedByItsIntegerKey()
+        {
+            disk_Config_BLL config = new disk_Config_BLL();
+            int id = new Random().Next(1000, int.MaxValue);
+            Assert.True(config.Add(new disk_Config_Model { c_id = id, c_value = "v", c_note = "n" }));
+            Assert.Equal(1, config.DeleteList(new[] { id.ToString() }));
+            Assert.Null(config.GetModel(id));
+        }
+
+        [Fact]
+        public void UnsetDateAndEmptyFunctionAreStoredAsNull()
+        {
+            disk_UserAs_BLL links = new disk_UserAs_BLL();
+            disk_UserAs_Model link = new disk_UserAs_Model { uas_id = Guid.NewGuid(), uas_uid = TestData.Admin };
+            disk_FunAuthority_BLL rights = new disk_FunAuthority_BLL();
+            disk_FunAuthority_Model right = new disk_FunAuthority_Model { fa_id = Guid.NewGuid(), fa_name = "r", fa_sort = 1 };
+            try
+            {
+                Assert.True(links.Add(link, null));
+                Assert.True(rights.Add(right));
+                right.fa_name = "renamed";
+                Assert.True(rights.Update(right));
+                Assert.Equal("renamed", rights.GetModel(right.fa_id).fa_name);
+            }
+            finally
+            {
+                links.DeleteItem(link.uas_id);
+                rights.DeleteItem(right.fa_id);
+            }
+        }
+
+        [Fact]
         public void AuthorityListOfAdminAndOfUserWithPermissionSet()
         {
             disk_user_BLL users = new disk_user_BLL();

@@ -51,23 +51,49 @@ namespace disk_DBUtility
         }
 
         /// <summary>
-        /// 条件：字段为 param.SourceColumn，占位符为 param.ParameterName；Contains 为 like '%value%'。
-        /// 占位符已用过时改名，条件仍各自生效。
+        /// 条件：见 Condition。占位符已用过时改名，条件仍各自生效。
         /// </summary>
         public void AddParam(SqlParameter param, object value, OperType operType)
         {
-            if (operType != OperType.Equals && operType != OperType.Contains)
-            {
-                throw new NotSupportedException(operType.ToString());
-            }
             if (parameters.Exists(p => p.ParameterName == param.ParameterName))
             {
                 param.ParameterName += parameters.Count;
             }
-            param.Value = operType == OperType.Contains ? "%" + value + "%" : value;
-            wheres.Add(string.Format("{0} {1} {2}", param.SourceColumn, operType == OperType.Contains ? "like" : "=", param.ParameterName));
+            wheres.Add(Condition(param, value, operType));
             parameters.Add(param);
         }
+
+        /// <summary>
+        /// 一个条件：字段 param.SourceColumn 以 operType 与占位符 param.ParameterName 比较，并把 value 赋给 param
+        /// （Contains 类为 like，值前后按需加 %）。
+        /// </summary>
+        public static string Condition(SqlParameter param, object value, OperType operType)
+        {
+            string[] form = forms[operType];
+            param.Value = form[1] == null ? value ?? DBNull.Value : string.Format(form[1], value);
+            return string.Format(form[0], param.SourceColumn, param.ParameterName);
+        }
+
+        /// <summary>
+        /// 各比较方式：条件的格式，值的格式（null 为原值）
+        /// </summary>
+        private static readonly Dictionary<OperType, string[]> forms = new Dictionary<OperType, string[]>
+        {
+            { OperType.Equals, new[] { "{0} = {1}", null } },
+            { OperType.NotEquals, new[] { "{0} <> {1}", null } },
+            { OperType.Contains, new[] { "{0} like {1}", "%{0}%" } },
+            { OperType.GreaterThan, new[] { "{0} > {1}", null } },
+            { OperType.LessThan, new[] { "{0} < {1}", null } },
+            { OperType.NotContains, new[] { "{0} not like {1}", "%{0}%" } },
+            { OperType.StartContains, new[] { "{0} like {1}", "{0}%" } },
+            { OperType.EndContains, new[] { "{0} like {1}", "%{0}" } },
+            { OperType.NotStartContains, new[] { "{0} not like {1}", "{0}%" } },
+            { OperType.NotEndContains, new[] { "{0} not like {1}", "%{0}" } },
+            { OperType.isNull, new[] { "{0} is null", null } },
+            { OperType.isNotNull, new[] { "{0} is not null", null } },
+            { OperType.GreaterThanAndEquals, new[] { "{0} >= {1}", null } },
+            { OperType.LessThanAndEquals, new[] { "{0} <= {1}", null } }
+        };
 
         /// <summary>
         /// 原样的条件语句，如 df_dcid in ('…','…')

@@ -154,7 +154,7 @@ namespace WebDisk_BLL
                         {
                             disk_Catalog_Model model = GetModel(g_key);
                             json.Accumulate("state", -1);
-                            json.Accumulate("data", String.Format("错误！删除目录[{0}]失败！", model.dc_name));
+                            json.Accumulate("data", String.Format("错误！删除目录[{0}]失败！", model != null ? model.dc_name : key));
                             return count;
                         }
                         // Counted only after a successful delete, so count equals the rows removed

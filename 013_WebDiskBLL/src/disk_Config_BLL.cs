@@ -49,12 +49,12 @@ namespace WebDisk_BLL
             return service.Update(model, tran);
         }
 
-        public bool DeleteItem(Guid key)
+        public bool DeleteItem(int key)
         {
             return service.DeleteItem(key, null);
         }
 
-        public bool DeleteItem(Guid key, SqlTransaction tran)
+        public bool DeleteItem(int key, SqlTransaction tran)
         {
             return service.DeleteItem(key, tran);
         }

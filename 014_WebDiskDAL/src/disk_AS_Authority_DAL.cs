@@ -72,9 +72,9 @@ namespace WebDisk_DAL
 						parameters[0].Value = (model.asa_id==Guid.Empty?Convert.DBNull:model.asa_id);
 			parameters[1].Value = (model.asa_asid==Guid.Empty?Convert.DBNull:model.asa_asid);
 			parameters[2].Value = (model.asa_faid==Guid.Empty?Convert.DBNull:model.asa_faid);
-			// The date is passed as is. DateTime.MinValue is below SQL Server's datetime range, so
-			// an unset date fails here, unlike in Update.
-			parameters[3].Value = model.asa_cdate;
+			// DateTime.MinValue is below SQL Server's datetime range, so an unset date is written
+			// as NULL, as in Update.
+			parameters[3].Value = model.asa_cdate == DateTime.MinValue ? DBNull.Value : (object)model.asa_cdate;
             int rows = 0;
             if (tran != null)
             {
@@ -243,8 +243,7 @@ namespace WebDisk_DAL
         /// </summary>
         public DataTable GetWhere(SqlParameter sqlParameter,object value,OperType operType)
         {
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
 

@@ -72,9 +72,8 @@ namespace WebDisk_DAL
             // Sizes 50 and 255 cut longer name and note values to those lengths before sending.
             parameters[1].Value = model.as_name;
 			parameters[2].Value = model.as_note;
-			// The date is sent unchanged; DateTime.MinValue lies outside SQL datetime range, so an
-			// unset date fails here.
-			parameters[3].Value = model.as_cdate;
+			// DateTime.MinValue lies outside SQL datetime range, so an unset date becomes NULL.
+			parameters[3].Value = model.as_cdate == DateTime.MinValue ? DBNull.Value : (object)model.as_cdate;
             int rows = 0;
             if (tran != null)
             {

@@ -73,9 +73,8 @@ namespace WebDisk_DAL
             parameters[2].Value = model.dc_name;
             parameters[3].Value = model.dc_sort;
             parameters[4].Value = model.dc_show;
-            // dc_cdate is passed through as given, whereas Update sends NULL for
-            // DateTime.MinValue.
-            parameters[5].Value = model.dc_cdate;
+            // As in Update, DateTime.MinValue is sent as NULL.
+            parameters[5].Value = (model.dc_cdate == DateTime.MinValue) ? Convert.DBNull : (object)model.dc_cdate;
 
             int result = 0;
             // With a transaction, the insert joins the caller's connection and commit scope.
@@ -363,10 +362,9 @@ namespace WebDisk_DAL
         /// <returns>返回数据列表</returns>		
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // Only equality is ever used. The column comes from SourceColumn, so the parameter
+            // operType chooses the comparison. The column comes from SourceColumn, so the parameter
             // should come from one of the factory methods above.
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataTable table = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return table;
         }
@@ -380,8 +378,7 @@ namespace WebDisk_DAL
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
             // Same rule as GetWhereDataTable. Returns one row selected by SQLServerHelper.DataRow.
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return row;
         }
@@ -393,9 +390,8 @@ namespace WebDisk_DAL
         /// <param name="operType">比较类型:以何种方式比较大小（等于、大于、小于等等）</param>
         public int GetWhereCount(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // The count of rows equal to value in the SourceColumn column.
-            string sql = string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // The count of rows whose SourceColumn compares with value as operType says.
+            string sql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
             return count;
         }

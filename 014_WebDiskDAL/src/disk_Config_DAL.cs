@@ -199,13 +199,13 @@ namespace WebDisk_DAL
                 SqlTransaction tran = SqlConn.BeginTransaction();
                 try
                 {
-                    // Every key must parse as a GUID, or new Guid throws and the batch is rolled
-                    // back.
+                    // Every key must parse as an integer c_id, or int.Parse throws and the batch is
+                    // rolled back.
                     foreach (string key in keys)
                     {
                         // Keys that delete nothing are not counted, so the result can be smaller
                         // than keys.Length.
-                        if (DeleteItem(new Guid(key), tran))
+                        if (DeleteItem(int.Parse(key), tran))
                         {
                             RetCount++;
                         }
@@ -232,7 +232,7 @@ namespace WebDisk_DAL
         /// <summary>
         /// 删除一条数据
         /// </summary>
-        public bool DeleteItem(Guid key, SqlTransaction tran)
+        public bool DeleteItem(int key, SqlTransaction tran)
         {
             StringBuilder strSql = new StringBuilder();
             strSql.Append(string.Format("delete from {0} ", TableName));
@@ -264,7 +264,7 @@ namespace WebDisk_DAL
         /// <summary>
         /// Runs outside any transaction on its own connection.
         /// </summary>
-        public bool DeleteItem(Guid key)
+        public bool DeleteItem(int key)
         {
             return DeleteItem(key, null);
         }
@@ -297,10 +297,9 @@ namespace WebDisk_DAL
         /// <returns>返回数据列表</returns>		
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // Only equality is ever used. The column comes from SourceColumn, so the parameter
+            // operType chooses the comparison. The column comes from SourceColumn, so the parameter
             // should come from the factories above.
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataTable table = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return table;
         }
@@ -314,8 +313,7 @@ namespace WebDisk_DAL
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
             // Same rule as GetWhereDataTable. Returns one row selected by SQLServerHelper.DataRow.
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return row;
         }
@@ -327,9 +325,8 @@ namespace WebDisk_DAL
         /// <param name="operType">比较类型:以何种方式比较大小（等于、大于、小于等等）</param>
         public int GetWhereCount(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // The count of rows equal to value in the SourceColumn column.
-            string sql = string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // The count of rows whose SourceColumn compares with value as operType says.
+            string sql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
             return count;
         }

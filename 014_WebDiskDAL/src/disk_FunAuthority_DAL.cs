@@ -125,9 +125,9 @@ namespace WebDisk_DAL
 			new SqlParameter("@fa_fid", SqlDbType.UniqueIdentifier,16),
 			new SqlParameter("@fa_name", SqlDbType.NVarChar,50),
 			new SqlParameter("@fa_sort", SqlDbType.Int,4)};
-						// Unlike Add, Guid.Empty is sent as the all-zero id here, not as NULL.
+						// As in Add, an empty fa_fid is stored as NULL.
 						parameters[0].Value = model.fa_id;
-			parameters[1].Value = model.fa_fid;
+			parameters[1].Value = (model.fa_fid==Guid.Empty?Convert.DBNull:model.fa_fid);
 			parameters[2].Value = model.fa_name;
 			parameters[3].Value = model.fa_sort;
             int rows = SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(),parameters);

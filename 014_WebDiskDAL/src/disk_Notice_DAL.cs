@@ -430,10 +430,8 @@ namespace WebDisk_DAL
         /// <param name="operType">OperType</param>
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // operType is not used; the comparison is always equality on the parameter's
-            // SourceColumn.
-            string strSql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, disk_Notice_DAL.TableName);
-            sqlParameter.Value = value;
+            // operType chooses the comparison on the parameter's SourceColumn.
+            string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_Notice_DAL.TableName);
 
             DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
             return dt;
@@ -447,8 +445,7 @@ namespace WebDisk_DAL
         /// <param name="operType">比较运算符</param>
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
-            string strSql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, disk_Notice_DAL.TableName);
-            sqlParameter.Value = value;
+            string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_Notice_DAL.TableName);
             DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
             return dataRow;
         }
@@ -462,10 +459,9 @@ namespace WebDisk_DAL
         /// <param name="operType">比较运算符</param>
         public int GetWhereCount(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // Same equality filter as GetWhereDataTable, but only the number of matching rows is
+            // Same filter as GetWhereDataTable, but only the number of matching rows is
             // returned.
-            string strSql = string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, disk_Notice_DAL.TableName);
-            sqlParameter.Value = value;
+            string strSql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_Notice_DAL.TableName);
 
             int ncount = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter));
             return ncount;

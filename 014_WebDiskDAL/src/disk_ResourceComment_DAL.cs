@@ -367,10 +367,9 @@ namespace WebDisk_DAL
         /// <param name="operType">OperType</param>
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // operType has no effect; matching is always equality on the parameter's SourceColumn,
-            // and its Value is overwritten.
-            string strSql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, disk_ResourceComment_DAL.TableName);
-            sqlParameter.Value = value;
+            // operType chooses the comparison on the parameter's SourceColumn, and its Value is
+            // overwritten.
+            string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_ResourceComment_DAL.TableName);
 
             DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
             return dt;
@@ -384,8 +383,7 @@ namespace WebDisk_DAL
         /// <param name="operType">比较运算符</param>
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
-            string strSql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, disk_ResourceComment_DAL.TableName);
-            sqlParameter.Value = value;
+            string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_ResourceComment_DAL.TableName);
             DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
             return dataRow;
         }
@@ -399,9 +397,8 @@ namespace WebDisk_DAL
         /// <param name="operType">比较运算符</param>
         public int GetWhereCount(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // Counts the rows where the parameter's column equals value.
-            string strSql = string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, disk_ResourceComment_DAL.TableName);
-            sqlParameter.Value = value;
+            // Counts the rows where the parameter's column compares with value as operType says.
+            string strSql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_ResourceComment_DAL.TableName);
 
             int ncount = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter));
             return ncount;

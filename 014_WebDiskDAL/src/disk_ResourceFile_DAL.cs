@@ -517,13 +517,12 @@ namespace WebDisk_DAL
         /// <returns></returns>
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, object value, OperType operType)
         {
-            // The WHERE column comes from SourceColumn, not from the parameter name. The *Param()
-            // factories set both to the same column, which the "{0}=@{0}" pattern relies on.
+            // The WHERE column comes from SourceColumn, the placeholder from the parameter name; the
+            // *Param() factories set both to the same column. The caller's parameter object keeps
+            // the value after the call.
             CheckColumnName(sqlParameter.SourceColumn);
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName));
-            // The caller's parameter object keeps this value after the call.
-            sqlParameter.Value = value;
+            strSql.Append(string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName));
             DataTable result = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter);
             return result;
         }
@@ -537,8 +536,7 @@ namespace WebDisk_DAL
         {
             CheckColumnName(sqlParameter.SourceColumn);
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName));
-            sqlParameter.Value = value;
+            strSql.Append(string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName));
             DataRow result = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter);
             return result;
         }
@@ -554,8 +552,7 @@ namespace WebDisk_DAL
         {
             CheckColumnName(sqlParameter.SourceColumn);
             StringBuilder strSql = new StringBuilder();
-            strSql.Append(string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName));
-            sqlParameter.Value = value;
+            strSql.Append(string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName));
             int result = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter));
             return result;
         }

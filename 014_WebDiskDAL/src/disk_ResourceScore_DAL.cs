@@ -349,10 +349,9 @@ namespace WebDisk_DAL
         /// <returns>数据集</returns>
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, Object value, OperType operType)
         {
-            // Only the "=" comparison is built; operType is not read here. The column comes from
-            // the parameter's SourceColumn, so use the factory methods above.
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // operType chooses the comparison. The column comes from the parameter's SourceColumn,
+            // so use the factory methods above.
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return dt;
         }
@@ -363,8 +362,7 @@ namespace WebDisk_DAL
         /// <returns>数据集</returns>
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, Object value, OperType operType)
         {
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataRow da = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return da;
         }
@@ -378,10 +376,8 @@ namespace WebDisk_DAL
         /// <returns>统计数量</returns>
         public int GetWhereCount(SqlParameter sqlParameter, Object value, OperType operType)
         {
-            // Counts rows equal to value in the column named by SourceColumn; operType does not
-            // change the comparison.
-            string sql = string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // Counts rows whose SourceColumn column compares with value as operType says.
+            string sql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
             return count;
         }
@@ -394,10 +390,9 @@ namespace WebDisk_DAL
         public decimal GetResourceFileScore(Guid df_id)
         {
             // Average score of one resource. The CASE returns 0 when there are no ratings, which
-            // avoids division by zero. The sum and count are integers, so the result is truncated.
-            // For example, scores 4 and 5 give 9/2 = 4, not 4.5.
+            // avoids division by zero. The sum is made decimal first, so scores 4 and 5 give 4.5.
             string sql = string.Format(@"Select  CASE count(*) WHEN 0     THEN 0
-                                         ELSE  isnull(sum(rs_score),0)/count(*) END
+                                         ELSE  isnull(sum(rs_score),0)*1.0/count(*) END
                                          From {0} where rs_rfid=@rs_rfid", TableName);
             SqlParameter sqlParameter = new SqlParameter("@rs_rfid",SqlDbType.UniqueIdentifier);
             sqlParameter.Value = df_id;

@@ -314,10 +314,9 @@ namespace WebDisk_DAL
         /// <returns>数据集</returns>
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, Object value, OperType operType)
         {
-            // Always compares with "="; operType is not read. The column name comes from the
-            // SourceColumn of the parameter passed in.
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // operType chooses the comparison. The column name comes from the SourceColumn of the
+            // parameter passed in.
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return dt;
         }
@@ -328,8 +327,7 @@ namespace WebDisk_DAL
         /// <returns>数据集</returns>
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, Object value, OperType operType)
         {
-            string sql = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataRow da = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
             return da;
         }
@@ -343,9 +341,8 @@ namespace WebDisk_DAL
         /// <returns>统计数量</returns>
         public int GetWhereCount(SqlParameter sqlParameter, Object value, OperType operType)
         {
-            // Count of terms whose SourceColumn value equals value.
-            string sql = string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // Count of terms whose SourceColumn value compares with value as operType says.
+            string sql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
             return count;
         }

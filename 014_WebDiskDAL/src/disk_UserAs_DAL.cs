@@ -71,9 +71,8 @@ public static SqlParameter uas_cdateParam() {
             para[0].Value = (model.uas_id == Guid.Empty) ? Convert.DBNull : model.uas_id;
             para[1].Value = (model.uas_uid == Guid.Empty) ? Convert.DBNull : model.uas_uid;
             para[2].Value = (model.uas_asid == Guid.Empty) ? Convert.DBNull : model.uas_asid;
-            // The date goes in unchanged, so DateTime.MinValue is not turned into NULL here,
-            // unlike in Update.
-            para[3].Value = model.uas_cdate;
+            // DateTime.MinValue is turned into NULL, as in Update.
+            para[3].Value = model.uas_cdate==DateTime.MinValue?Convert.DBNull:model.uas_cdate;
             int cnt = 0;
 			if(tran!=null)
 			{
@@ -264,9 +263,8 @@ public static SqlParameter uas_cdateParam() {
         public DataTable GetWhere(SqlParameter sqlParameter, Object value,OperType operType)
         {
             // The WHERE column is taken from SourceColumn, so the parameter name must match it;
-            // operType does not change the query.
-            String sql = String.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // operType chooses the comparison.
+            String sql = String.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
 

@@ -80,8 +80,8 @@ public static SqlParameter ua_cdateParam() {
             para[0].Value = (model.ua_id == Guid.Empty) ? Convert.DBNull : model.ua_id;
             para[1].Value = (model.ua_uid == Guid.Empty) ? Convert.DBNull : model.ua_uid;
             para[2].Value = (model.ua_faid == Guid.Empty) ? Convert.DBNull : model.ua_faid;
-            // The date is sent as given, even DateTime.MinValue, unlike in Update.
-            para[3].Value = model.ua_cdate;
+            // DateTime.MinValue stands for "no date" and is stored as NULL, as in Update.
+            para[3].Value = model.ua_cdate==DateTime.MinValue?Convert.DBNull:model.ua_cdate;
             int cnt = 0;
 			if(tran!=null)
 			{
@@ -278,9 +278,8 @@ public static SqlParameter ua_cdateParam() {
         public DataTable GetWhere(SqlParameter sqlParameter, Object value,OperType operType)
         {
             // The column comes from SourceColumn, so only parameters made by the factories above,
-            // or with SourceColumn set to match their name, give valid SQL; operType is not used.
-            String sql = String.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            // or with SourceColumn set to match their name, give valid SQL; operType chooses the comparison.
+            String sql = String.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
 

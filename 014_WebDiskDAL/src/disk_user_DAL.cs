@@ -407,8 +407,7 @@ namespace WebDisk_DAL
         /// <returns></returns>
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, object value, OperType operType)
         {
-            string sqlstr = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sqlstr = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter);
             return dt;
         }
@@ -419,8 +418,7 @@ namespace WebDisk_DAL
         /// <returns></returns>
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
-            string sqlstr = string.Format("Select * From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sqlstr = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             DataRow dr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter);
             return dr;
         }
@@ -430,8 +428,7 @@ namespace WebDisk_DAL
         /// <returns></returns>
         public int GetWhereCount(SqlParameter sqlParameter, object value, OperType operType)
         {
-            string sqlstr = string.Format("Select count(*) From {1} where {0}=@{0}", sqlParameter.SourceColumn, TableName);
-            sqlParameter.Value = value;
+            string sqlstr = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
             int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter));
             return count;
         }

@@ -81,6 +81,7 @@ namespace WebDisk.Tests
             Assert.Contains("\"text\":\"ca" + u + "\",\"children\":[{\"id\":\"" + b + "\",\"text\":\"cb" + u + "\"", admin.Get(Tree));
 
             Assert.Contains("父目录与当前目录相同", admin.Postback(C + "disk_Catalog_Edit.aspx?id=" + b, Form("txt_parent", b, "txtdc_name", "cb" + u, "txtdc_sort", "0"), "btnSubmit"));
+            Assert.Contains("父目录不能是当前目录的子目录", admin.Postback(C + "disk_Catalog_Edit.aspx?id=" + a, Form("txt_parent", b, "txtdc_name", "ca" + u, "txtdc_sort", "0"), "btnSubmit"));
             Assert.Contains("保存成功", admin.Postback(C + "disk_Catalog_Edit.aspx?id=" + b, Form("txt_parent", "-1", "txtdc_name", "cd" + u, "txtdc_sort", "0", "chkdc_show", "on"), "btnSubmit"));
             Assert.Contains("\"id\":\"" + b + "\",\"text\":\"cd" + u + "\"", admin.Get(Tree + "?hide=1"));
             Assert.Contains("已删除2个目录", admin.Get(C + "disk_Catalog_List.aspx?deleteselect=" + a + "," + b));

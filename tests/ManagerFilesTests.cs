@@ -65,7 +65,9 @@ namespace WebDisk.Tests
             string edit = C + "disk_Catalog_Edit.aspx?id=" + b;
             Assert.Contains("父目录与当前目录相同", admin.Postback(edit, Form("txt_parent", b, "txtdc_name", "x", "txtdc_sort", "0"), "btnClose"));
             Assert.Contains("window.opener.reload()", admin.Postback(edit, Form("txt_parent", a, "txtdc_name", "cd" + u, "txtdc_sort", "5", "chkdc_show", "on"), "btnClose"));
+            Assert.Contains("父目录不能是当前目录的子目录", admin.Postback(C + "disk_Catalog_Edit.aspx?id=" + a, Form("txt_parent", b, "txtdc_name", "ca" + u, "txtdc_sort", "0"), "btnClose"));
             Assert.Contains("\"state\":1", admin.Get(C + "disk_Catalog_SetShow.aspx?column=dc_show&show=false&id=" + b));
+            Assert.Contains("您没有权限使用该功能", Site.As(AdminUsersNoticesTests.AddUser(admin, "u" + u, "p")).Get(C + "disk_Catalog_SetShow.aspx?column=dc_show&show=true&id=" + b));
             Assert.Contains("\"id\":\"" + b + "\",\"name\":\"cd" + u + "\",\"dc_show\":\"False\",\"dc_sort\":\"5\"", admin.Get(C + "disk_Catalog_Nav.aspx"));
             Assert.DoesNotContain("cd" + u, admin.Get(C + "disk_Catalog_Tree.aspx?hide=1"));
         }

@@ -64,11 +64,16 @@ public partial class disk__admin_manager_disk_Catalog_disk_Catalog_Edit : System
         disk_Catalog_BLL bll = new disk_Catalog_BLL();
         model = bll.GetModel(new Guid(this.ViewState["key"].ToString()));
 
-        // Blocks a folder from being made its own parent, which would make it unreachable from the
-        // root and loop the tree builders.
+        // Blocks a folder from being made its own parent or put under its own sub-folder, which
+        // would make it unreachable from the root and loop the tree builders.
         if (parent.CompareTo(model.dc_id) == 0)
         {
             MessageBox.Show(this.Page, "错误！父目录与当前目录相同！");
+            return;
+        }
+        if (bll.IsUnder(parent, model.dc_id))
+        {
+            MessageBox.Show(this.Page, "错误！父目录不能是当前目录的子目录！");
             return;
         }
         

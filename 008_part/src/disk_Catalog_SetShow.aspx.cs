@@ -13,6 +13,7 @@ public partial class disk__admin_manager_disk_Catalog_disk_Catalog_SetShow : Sys
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        new disk_user_BLL().IsExistAuthority(Authority.AND, false, Authority.disk_Catalog_Edit);
         if (Request["id"] != null && Request["show"] != null && Request["column"] != null)
         {
             JsonObject json = new JsonObject();

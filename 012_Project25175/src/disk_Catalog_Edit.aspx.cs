@@ -79,6 +79,11 @@ public partial class disk_Admin_Catalog_disk_Catalog_Edit : System.Web.UI.Page
             MessageBox.Show(this.Page, "错误！父目录与当前目录相同！");
             return;
         }
+        if (bll.IsUnder(parent, model.dc_id))
+        {
+            MessageBox.Show(this.Page, "错误！父目录不能是当前目录的子目录！");
+            return;
+        }
 		model.dc_parent= parent;
 		 
 		model.dc_name= dc_name;

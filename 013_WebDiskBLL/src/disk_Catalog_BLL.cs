@@ -330,6 +330,18 @@ namespace WebDisk_BLL
         }
 
         /// <summary>
+        /// catalog 是否为 key 的子目录（任意层）
+        /// </summary>
+        public bool IsUnder(Guid catalog, Guid key)
+        {
+            for (disk_Catalog_Model model = GetModel(catalog); model != null && model.dc_parent != Guid.Empty; model = GetModel(model.dc_parent))
+            {
+                if (model.dc_parent == key) return true;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// 是否存在资源
         /// </summary>
         /// <param name="key"></param>

@@ -147,6 +147,20 @@ namespace WebDisk.Tests
         }
 
         [Fact]
+        public void ListActionsNeedTheirRights()
+        {
+            string set = "add" + Uniq(), c = AddCatalog("c" + Uniq()), name = "f" + Uniq(), id = NewFile(name);
+            Assert.Contains("已保存权限集", admin.Get(A + "disk_Authority_Add.aspx?clist=" + Authority.disk_Catalog_Add + "," + Authority.disk_ResourceFile_Add + "&name=" + set + "&note="));
+            Site user = Site.As(AddUser(set));
+            foreach (string q in new[] { "deleteid=" + c, "deleteselect=" + c, "id=" + c + "&state=false" })
+                user.Get(C + "disk_Catalog_List.aspx?" + q);
+            Assert.Contains("\"id\":\"" + c + "\"", admin.Get(Tree + "?hide=1"));
+            foreach (string q in new[] { "deleteFile=" + id, "deleteid=" + id, "deleteselect=" + id })
+                user.Get(F + "disk_recourceFile_List.aspx?" + q);
+            Assert.Equal(Encoding.ASCII.GetBytes("data"), admin.Download(Match(List(admin, name), "href=\"(/disk/uploads/[^\"]+)\"")));
+        }
+
+        [Fact]
         public void DetailPageAveragesRatingsAndPagesComments()
         {
             string name = "f" + Uniq(), url = F + "disk_Down.aspx?id=" + NewFile(name);

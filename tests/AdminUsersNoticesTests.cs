@@ -145,6 +145,23 @@ namespace WebDisk.Tests
         }
 
         [Fact]
+        public void ListActionsNeedTheirRights()
+        {
+            Site s = Site.As(Admin);
+            string set = "add" + Uniq(), t = "n" + Uniq();
+            Assert.True(new disk_AuthoritySet_BLL().SetAuthoritySet(Authority.disk_Notice_Add + "," + Authority.disk_User_ADD, set, ""));
+            Site adder = Site.As(AddUser(s, "u" + Uniq(), "p", set));
+            Assert.Contains("保存成功", s.Postback(N + "disk_notice_Insert.aspx", Form("txtn_title", t, "txt_content", "c", "ckn_open", "on"), "BtnSubmit"));
+            Guid notice = new Guid(Id(s.Get(N + "disk_notice_List.aspx?n_title=" + t), "disk_notice_Edit.aspx")), user = AddUser(s, "u" + Uniq(), "p");
+            foreach (string q in new[] { "checkid=" + notice + "&state=true", "openid=" + notice + "&openstate=false", "deleteid=" + notice, "deleteselect=" + notice })
+                adder.Get(N + "disk_notice_List.aspx?" + q);
+            foreach (string q in new[] { "checkid=" + user + "&state=false", "deleteid=" + user, "deleteselect=" + user })
+                adder.Get(U + "disk_user_List.aspx?" + q);
+            disk_Notice_Model n = new disk_Notice_BLL().GetModel(notice);
+            Assert.Equal(new[] { false, true, true }, new[] { n.n_top, n.n_open, new disk_user_BLL().GetModel(user).ur_isLogin });
+        }
+
+        [Fact]
         public void UserAuthorityTreeShowsAndSavesOwnGrants()
         {
             Site s = Site.As(Admin);

@@ -32,11 +32,12 @@ public partial class disk_Admin_AdminLogin : System.Web.UI.Page, System.Web.Sess
         string username = this.txtUser.Text;
         string password = this.txtPass.Text;
         string checkcode = this.txtCode.Text;
-        // CheckCode is stored by the ValidCode page when it draws the image. If it is missing, no
-        // image was fetched in this session or the session has expired.
+        // CheckCode is stored by the ValidCode page when it draws the image and serves one attempt.
+        // If it is missing, no new image was fetched in this session or the session has expired.
         if (Session["CheckCode"] != null)
         {
             string sSessionCheck = Session["CheckCode"].ToString();
+            Session["CheckCode"] = null;
             // The comparison ignores case, so "ab3d" matches a stored "AB3D".
             if (sSessionCheck.ToLower().Equals(checkcode.ToLower()))
             {

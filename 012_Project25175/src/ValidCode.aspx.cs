@@ -68,7 +68,7 @@ public partial class disk_Admin_ValidCode : System.Web.UI.Page, System.Web.Sessi
             Color clr = color[rnd.Next(color.Length)];
 
             //设置单色
-            g.DrawLine(new Pen(clr), x, y, x2, y2);
+            using (Pen pen = new Pen(clr)) g.DrawLine(pen, x, y, x2, y2);
         }
 
         //验证码绘制
@@ -83,7 +83,7 @@ public partial class disk_Admin_ValidCode : System.Web.UI.Page, System.Web.Sessi
             Color clr = color[rnd.Next(color.Length)];
 
             //横坐标位置
-            g.DrawString(checkCode[i].ToString(), ft, new SolidBrush(clr), i * 15 + 8, 3);
+            using (ft) using (SolidBrush brush = new SolidBrush(clr)) g.DrawString(checkCode[i].ToString(), ft, brush, i * 15 + 8, 3);
         }
 
         //输出内容

@@ -83,6 +83,8 @@ public partial class disk_Admin_web_backup : System.Web.UI.Page
         string sql = "restore database jaltalor_Networkdisk from disk = @bakFile WITH REPLACE ;";
         SqlConnection connection = new SqlConnection(WebConnection.GetConnectionString("disk_masterString"));
         connection.Open();
+        try
+        {
         SqlCommand cmd1 = new SqlCommand("SELECT spid FROM dbo.sysprocesses ,dbo.sysdatabases WHERE dbo.sysprocesses.dbid= dbo.sysdatabases.dbid AND dbo.sysdatabases.Name='jaltalor_Networkdisk'", connection);
         SqlDataReader dr = cmd1.ExecuteReader();
         List<short> sList = new List<short>();
@@ -94,8 +96,6 @@ public partial class disk_Admin_web_backup : System.Web.UI.Page
             cmd1 = new SqlCommand(string.Format("KILL {0}", sList[i]), connection);
             cmd1.ExecuteNonQuery();
         }
-        try
-        {
             SqlCommand cmd = new SqlCommand(sql, connection);
             cmd.Parameters.AddWithValue("@bakFile", databaseBakDir1);
             cmd.CommandTimeout = 3600;//延长连接时间 1小时

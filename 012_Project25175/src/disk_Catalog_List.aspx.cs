@@ -50,13 +50,13 @@ public partial class disk_Admin_Catalog_disk_Catalog_List : System.Web.UI.Page
             this.catEdit = true;
         }
         //删除操作
-        if (Request["deleteid"] != null)
+        if (Request["deleteid"] != null && catDelete)
             DeleteNew();
         //批量删除索引
-        if (Request["deleteselect"] != null)
+        if (Request["deleteselect"] != null && catDelete)
             DeleteSelect();
         //状态操作
-        if (Request["id"] != null)
+        if (Request["id"] != null && catEdit)
             ChangeShow();
         rpt_catFather.DataSource = InitPage();
         rpt_catFather.DataBind();
@@ -133,10 +133,14 @@ public partial class disk_Admin_Catalog_disk_Catalog_List : System.Web.UI.Page
             jo.Accumulate("state", 2);
             jo.Accumulate("data", string.Format("目录[{0}]存在资源无法删除 请先删除所有资源！", temp.dc_name));
         }
+        else if (bll.DeleteItem (new Guid (key),null))
+        {
+            jo.Accumulate("state", 1);
+        }
         else
         {
-            bll.DeleteItem (new Guid (key),null);
-            jo.Accumulate("state", 1);
+            jo.Accumulate("state", -1);
+            jo.Accumulate("data", "错误！删除目录失败！");
         }
         Response.Write(jo);
         Response.End();

@@ -45,13 +45,13 @@ public partial class disk_Admin_notice_disk_notice_List : System.Web.UI.Page
         { litnotDeleteList.Visible = true; notDelete = true; }
         if (authority.Contains(Authority.disk_Notice_Edit))
             notEdit = true;
-        if (Request["deleteid"] != null)
+        if (Request["deleteid"] != null && notDelete)
             DeleteNew();
-        if (Request["deleteselect"] != null)
+        if (Request["deleteselect"] != null && notDelete)
             DeleteSelect();
-        if (Request["checkid"] != null)
+        if (Request["checkid"] != null && notEdit)
             ChangeTop();
-        if (Request["openid"] != null)
+        if (Request["openid"] != null && notEdit)
             ChangeOpen();
         InitPage();
     }

@@ -79,7 +79,7 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_Edit : System.Web
 
             //取得文件夹路径
             WebDisk_BLL.disk_Catalog_BLL catalogBll = new WebDisk_BLL.disk_Catalog_BLL();
-            string tempPath = catalogBll.GetCataLogPath(model.df_dcid);
+            string tempPath = catalogBll.GetCataLogPath(new Guid(df_dcid));
 
             string path = string.Format("{0}{1}", MapPath("~/disk/uploads"), tempPath);
             if (!Directory.Exists(path)) Directory.CreateDirectory(path);
@@ -97,11 +97,10 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_Edit : System.Web
             {
                 //记录原文件
                 delFile = string.Format(Server.MapPath(string.Format("~{0}", model.df_path)));
-                //删除原文件
-                File.Delete(delFile);
             }
 
             model.df_path = newPath;
+            model.df_ext = ex;
             model.df_size = InputFile.ContentLength;
         }
 
@@ -116,7 +115,11 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_Edit : System.Web
         if (bll.Update(model))
         {
             if (InputFile.HasFile)
+            {
+                //删除原文件
+                if (delFile != string.Empty) File.Delete(delFile);
                 InputFile.MoveTo(folder, Brettle.Web.NeatUpload.MoveToOptions.Overwrite);
+            }
             MessageBox.ShowAndRedirect(this.Page, "保存成功", "/disk/Admin/ResourceFile/disk_recourceFile_List.aspx");
         }
         else

@@ -43,9 +43,9 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_List : System.Web
 
         if (aylist.Contains(Authority.disk_ResourceFile_Edit)) rfEdit = true;
 
-        if (Request["deleteFile"] != null) DeleteFile();
-        if (Request["deleteid"] != null) DeleteNew();
-        if (Request["deleteselect"] != null) DeleteSelect();
+        if (Request["deleteFile"] != null && rfDelete) DeleteFile();
+        if (Request["deleteid"] != null && rfDelete) DeleteNew();
+        if (Request["deleteselect"] != null && rfDelete) DeleteSelect();
 
         InitPage();
     }
@@ -149,7 +149,7 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_List : System.Web
             foreach (var item in arrIds)
             {
                 WebDisk_Model.disk_ResourceFile_Model rf = bll.GetModel(new Guid(item));
-                if (rf == null) break;
+                if (rf == null) continue;
                 if (bll.DeleteItem(rf.df_id))
                 {
                     count++;
@@ -175,7 +175,7 @@ public partial class disk_Admin_ResourceFile_disk_recourceFile_List : System.Web
 
         Guid deleteid = new Guid(Request["deleteFile"].ToString());
         WebDisk_Model.disk_ResourceFile_Model rf = bll.GetModel(deleteid);
-        if (rf.df_path == null || rf.df_path == string.Empty)
+        if (rf == null || rf.df_path == null || rf.df_path == string.Empty)
         {
             jo.Accumulate("state", 1);
             jo.Accumulate("data", "该资源已不存在!");

@@ -101,7 +101,6 @@ public partial class disk_Admin_user_disk_user_Edit : System.Web.UI.Page
         if (ur_pass != string.Empty)
             model.ur_pass = EncryptString.Encrypt(ur_pass,EncryptString.passKey);//重置密码
         model.ur_isLogin = ur_isLogin;
-        model.ur_cdate = DateTime.Now;
         model.ur_note = content;
 
         using (SqlConnection conn = new SqlConnection(disk_DBUtility.WebConnection.ConnectionString))

@@ -43,11 +43,11 @@ public partial class disk_Admin_user_disk_user_List : System.Web.UI.Page
             userEdit = true;
         #endregion
 
-        if (Request["deleteid"] != null)
+        if (Request["deleteid"] != null && userDelete)
             DeleteNew();
-        if (Request["deleteselect"] != null)
+        if (Request["deleteselect"] != null && userDelete)
             DeleteSelect();
-        if (Request["checkid"] != null)
+        if (Request["checkid"] != null && userEdit)
             ChangeTop();
         InitPage();
     }

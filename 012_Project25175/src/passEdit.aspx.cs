@@ -32,6 +32,7 @@ public partial class disk_Admin_passEdit : System.Web.UI.Page
     #region 保存按钮事件
     protected void BtnSubmit_Click(object sender, EventArgs e)
     {
+        if (!Page.IsValid) return;
         Guid ur_id = new Guid(disk_user_BLL.GetLoginID());
 
         string ur_passold = EncryptString.Encrypt(txt_oldpass.Text.Trim(), EncryptString.passKey);

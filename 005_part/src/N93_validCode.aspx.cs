@@ -34,7 +34,7 @@ public partial class ZENRIVEX_login_N93_validCode : System.Web.UI.Page
             int _x2 = rnd.Next(100);
             int _y2 = rnd.Next(40);
             Color clr = clrAry[rnd.Next(clrAry.Length)];
-            _graphics.DrawLine(new Pen(clr), _x1, _y1, _x2, _y2);
+            using (Pen pen = new Pen(clr)) _graphics.DrawLine(pen, _x1, _y1, _x2, _y2);
         }
 
         for (int int_index = 0; int_index < checkCode.Length; int_index++)
@@ -43,7 +43,7 @@ public partial class ZENRIVEX_login_N93_validCode : System.Web.UI.Page
             Font newfont = new Font(str_char, 11);
 
             Color clr = clrAry[rnd.Next(clrAry.Length)];
-            _graphics.DrawString(checkCode[int_index].ToString(), newfont, new SolidBrush(clr), int_index * 15 + 8, 3);
+            using (newfont) using (SolidBrush brush = new SolidBrush(clr)) _graphics.DrawString(checkCode[int_index].ToString(), newfont, brush, int_index * 15 + 8, 3);
         }
         Response.Buffer = true;
         Response.ExpiresAbsolute = System.DateTime.Now.AddMilliseconds(0);

@@ -79,7 +79,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Del
                     disk_ResourceFile_Model mymodel = rfmodel.GetModel(new Guid(deid));
                     if (mymodel == null)
                     {
-                        break;
+                        continue;
                     }
                     bool isSuccess = rfmodel.DeleteItem(mymodel.df_id);
                     if (isSuccess)

@@ -111,7 +111,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Edi
                 ; return;
             }
             disk_Catalog_BLL cbll = new disk_Catalog_BLL();
-            string catalogPath = cbll.GetCataLogPath(dfModel.df_dcid);
+            string catalogPath = cbll.GetCataLogPath(new Guid(df_dcid));
             string savePath = string.Format("{0}{1}", MapPath("~/disk/uploads"), catalogPath);
 
             if (!Directory.Exists(savePath))
@@ -124,6 +124,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Edi
             oldFilePath = string.Format(Server.MapPath(string.Format("~/{0}", dfModel.df_path)));
             dfModel.df_path = string.Format("{0}{1}/{2}", "/disk/uploads", catalogPath, string.Format("{0}_{1}{2}", tp, dfModel.df_id.ToString(), fileExt));
             dfModel.df_size = InputFile.ContentLength;            
+            dfModel.df_ext = fileExt;
         }
 
         dfModel.df_cdate = currentTime;

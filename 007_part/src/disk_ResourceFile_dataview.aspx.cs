@@ -69,7 +69,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_dat
                 }
             }
             query.AddOrder(disk_ResourceFile_DAL.df_Recommend, true);
-            if (Request["sort"] != null && Request["sort"].ToString() != "df_cdate"){
+            if (Request["sort"] == null || Request["sort"].ToString() != "df_cdate"){
                 query.AddOrder(disk_ResourceFile_DAL.df_cdate, true);
             }
             query.AddOrder(disk_ResourceFile_DAL.df_index);

@@ -124,7 +124,6 @@ public partial class disk__admin_manager_disk_user_disk_user_edit : System.Web.U
         }
         model.ur_isLogin = ur_isLogin;
 
-        model.ur_cdate = DateTime.Now;
         model.ur_note = ur_note;
 
         using (System.Data.SqlClient.SqlConnection conn = new System.Data.SqlClient.SqlConnection(disk_DBUtility.WebConnection.ConnectionString))

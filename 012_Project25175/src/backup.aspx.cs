@@ -85,17 +85,17 @@ public partial class disk_Admin_web_backup : System.Web.UI.Page
         connection.Open();
         try
         {
-        SqlCommand cmd1 = new SqlCommand("SELECT spid FROM dbo.sysprocesses ,dbo.sysdatabases WHERE dbo.sysprocesses.dbid= dbo.sysdatabases.dbid AND dbo.sysdatabases.Name='jaltalor_Networkdisk'", connection);
-        SqlDataReader dr = cmd1.ExecuteReader();
-        List<short> sList = new List<short>();
-        while (dr.Read())
-            sList.Add(dr.GetInt16(0));
-        dr.Close();
-        for (int i = 0; i < sList.Count; i++)
-        {
-            cmd1 = new SqlCommand(string.Format("KILL {0}", sList[i]), connection);
-            cmd1.ExecuteNonQuery();
-        }
+            SqlCommand cmd1 = new SqlCommand("SELECT spid FROM dbo.sysprocesses ,dbo.sysdatabases WHERE dbo.sysprocesses.dbid= dbo.sysdatabases.dbid AND dbo.sysdatabases.Name='jaltalor_Networkdisk'", connection);
+            SqlDataReader dr = cmd1.ExecuteReader();
+            List<short> sList = new List<short>();
+            while (dr.Read())
+                sList.Add(dr.GetInt16(0));
+            dr.Close();
+            for (int i = 0; i < sList.Count; i++)
+            {
+                cmd1 = new SqlCommand(string.Format("KILL {0}", sList[i]), connection);
+                cmd1.ExecuteNonQuery();
+            }
             SqlCommand cmd = new SqlCommand(sql, connection);
             cmd.Parameters.AddWithValue("@bakFile", databaseBakDir1);
             cmd.CommandTimeout = 3600;//延长连接时间 1小时

@@ -12,8 +12,8 @@ public class disk__admin_manager_disk_Notice_disk_Notice_dataview : System.Web.U
     {
         if (Request["rows"] != null && Request["page"] != null)
         {
-            int pageSize = int.Parse(Request["rows"].ToString().ToString());
-            int pageIndex = int.Parse(Request["page"].ToString().ToString());
+            int pageSize = int.Parse(Request["rows"].ToString());
+            int pageIndex = int.Parse(Request["page"].ToString());
 
             JsonObject result = new JsonObject();
             int count = 0;

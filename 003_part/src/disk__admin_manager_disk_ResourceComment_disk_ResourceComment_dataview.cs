@@ -8,7 +8,7 @@ using System.Web.UI.HtmlControls;
 public class disk__admin_manager_disk_ResourceComment_disk_ResourceComment_dataview : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
     protected System.Web.Profile.DefaultProfile Profile {
         get {
-            return (System.Web.Profile.DefaultProfile)(object)this.Context.Profile;
+            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
         }
     }
     protected System.Web.HttpApplication ApplicationInstance {

@@ -24,18 +24,18 @@ public partial class disk__admin_manager_disk_Term_disk_Term_Delete : System.Web
                 bool result = bll.DeleteItem(new Guid(Request["deleteKey"].ToString()));
                 if (result)
                 {
-                    objs.Accumulate("state", (1));
+                    objs.Accumulate("state", 1);
                     objs.Accumulate("data", "已删除该项!");
                 }
                 else
                 {
-                    objs.Accumulate("state", (-1));
+                    objs.Accumulate("state", -1);
                     objs.Accumulate("data", "删除操作失败！");
                 }
             }
             catch (Exception)
             {
-                objs.Accumulate("state", (-1));
+                objs.Accumulate("state", -1);
                 objs.Accumulate("data", " 删除操作失败！是否存在关联信息！");
             }
             Response.Write(objs.ToString());
@@ -48,7 +48,7 @@ public partial class disk__admin_manager_disk_Term_disk_Term_Delete : System.Web
             string deleteList = Request["deleteList"].ToString().Trim();
             if (deleteList.Trim() == string.Empty)
             {
-                objs.Accumulate("state", (-1));
+                objs.Accumulate("state", -1);
                 objs.Accumulate("data", "抱歉 无效的参数！");
             }
             else
@@ -59,14 +59,14 @@ public partial class disk__admin_manager_disk_Term_disk_Term_Delete : System.Web
                     // a trailing comma are not removed here.
                     string[] idList = deleteList.Split(',');
                     int result = bll.DeleteList(idList);
-                    objs.Accumulate("state", (1));
+                    objs.Accumulate("state", 1);
                     // On success "data" is the number DeleteList returns, not a message, so
                     // callers have to tell the two kinds apart.
                     objs.Accumulate("data", result);
                 }
                 catch (Exception)
                 {
-                    objs.Accumulate("state", (-1));
+                    objs.Accumulate("state", -1);
                     objs.Accumulate("data", "删除操作失败！是否存在关联信息！");
                 }
             }

@@ -38,7 +38,7 @@ public partial class disk__admin_manager_disk_Term_disk_Term_SetShow : System.We
             }
             else
             {
-                objs.Accumulate("state", (-1));
+                objs.Accumulate("state", -1);
                 objs.Accumulate("data", "保存设置失败！");
             }
             Response.Write(objs.ToString());

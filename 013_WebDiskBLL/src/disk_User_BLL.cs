@@ -367,9 +367,9 @@ namespace WebDisk_BLL
             bool isPass = true;
             if (type == Authority.AND)
             {
-                foreach (string asd in ayList)
+                foreach (string authority in ayList)
                 {
-                    if (!list.Contains(asd))
+                    if (!list.Contains(authority))
                     {
                         isPass = false;
                         break;
@@ -379,9 +379,9 @@ namespace WebDisk_BLL
             else if (type == Authority.Or)
             {
                 isPass = ayList.Length == 0;
-                foreach (string asd in ayList)
+                foreach (string authority in ayList)
                 {
-                    if (list.Contains(asd))
+                    if (list.Contains(authority))
                     {
                         isPass = true;
                         break;

@@ -191,7 +191,7 @@ namespace WebDisk_BLL
                         tran.Rollback();
                         return false;
                     }
-                    foreach (string l in list)
+                    foreach (string faid in list)
                     {
                         disk_AS_Authority_Model aModel = new disk_AS_Authority_Model();
                         aModel.asa_id = Guid.NewGuid();
@@ -199,7 +199,7 @@ namespace WebDisk_BLL
                         aModel.asa_asid = asModel.as_id;
                         // A duplicate entry in clist is inserted twice; nothing here removes
                         // repeats.
-                        aModel.asa_faid = new Guid(l);
+                        aModel.asa_faid = new Guid(faid);
                         bool isOk = biz.Add(aModel, tran);
                         if (!isOk)
                         {
@@ -250,13 +250,13 @@ namespace WebDisk_BLL
                         return false;
                     }                    
                     //添加关联关系
-                    foreach (string l in list)
+                    foreach (string faid in list)
                     {
                         disk_AS_Authority_Model aModel = new disk_AS_Authority_Model();                        
                         aModel.asa_id = Guid.NewGuid();
                         aModel.asa_cdate = DateTime.Now;
                         aModel.asa_asid = asModel.as_id;
-                        aModel.asa_faid = new Guid(l);
+                        aModel.asa_faid = new Guid(faid);
                         bool isOk = biz.Add(aModel, tran);
                         if (!isOk)
                         {

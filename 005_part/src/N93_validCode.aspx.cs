@@ -39,8 +39,8 @@ public partial class ZENRIVEX_login_N93_validCode : System.Web.UI.Page
 
         for (int int_index = 0; int_index < checkCode.Length; int_index++)
         {
-            string str_char = fonts[rnd.Next(fonts.Length)];
-            Font newfont = new Font(str_char, 11);
+            string fontName = fonts[rnd.Next(fonts.Length)];
+            Font newfont = new Font(fontName, 11);
 
             Color clr = clrAry[rnd.Next(clrAry.Length)];
             using (newfont) using (SolidBrush brush = new SolidBrush(clr)) _graphics.DrawString(checkCode[int_index].ToString(), newfont, brush, int_index * 15 + 8, 3);

@@ -41,13 +41,12 @@ public partial class disk__admin_manager_disk_main : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
         disk_Term_BLL tBll = new disk_Term_BLL();
-        disk_Term_BLL dBll = new disk_Term_BLL();
-        var d = dBll.getCurrentTerm();
-        if (d != null)
+        var currentTerm = tBll.getCurrentTerm();
+        if (currentTerm != null)
         {
             // The current term's id is handed over so that term becomes the one the list starts
             // on; the "全部学期" label heads the list.
-            StaticOper.FillSBDWList(tBll.Fill(), sb, "全部学期", d.t_id.ToString());
+            StaticOper.FillSBDWList(tBll.Fill(), sb, "全部学期", currentTerm.t_id.ToString());
         }
         else
         {

@@ -13,8 +13,8 @@ using disk_Common;
 public partial class disk__admin_manager_disk_main : System.Web.UI.Page
 {
     /// <summary>
-    /// Stays 20 if config entry 3 is missing, but becomes 0 if its value text is not a number,
-    /// because a failed TryParse writes 0.
+    /// Read from config entry 3; becomes 0 if its value text is not a number, because a failed
+    /// TryParse writes 0.
     /// </summary>
     public int pagesize = 20;
     public string CurrentTerm = string.Empty;

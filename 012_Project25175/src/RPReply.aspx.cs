@@ -77,13 +77,13 @@ public partial class regsiter_RPReply : System.Web.UI.Page
         if (txtt_user.Text.Length > 50)
         {
             MessageBox.Show(this.Page, "用户名最多只能填写50个字符！当前" + txtt_user.Text.Length + "字符");
-            return 0x3;
+            return 3;
         }
 
         if (txtt_pass.Text.Length > 100)
         {
             MessageBox.Show(this.Page, "密码最多只能填写100个字符！当前" + txtt_pass.Text.Length + "字符");
-            return 0x3;
+            return 3;
         }
 
         DateTime cdate = System.DateTime.Now;
@@ -99,7 +99,7 @@ public partial class regsiter_RPReply : System.Web.UI.Page
             || this.txtOldAnswer.Text != EncryptString.Decrypt(storedModel.ur_Answer, EncryptString.passKey))
         {
             MessageBox.Show(this.Page, "密码提问失败！");
-            return 0x3;
+            return 3;
         }
 
         userkindmodel.ur_user = ur_user;
@@ -109,13 +109,13 @@ public partial class regsiter_RPReply : System.Web.UI.Page
         if (ret != string.Empty)
         {
             MessageBox.Show(this.Page, ret);
-            return 0x3;
+            return 3;
         }
         else if (!string.IsNullOrEmpty(ret))//保存失败
         {
-            return 0x2;
+            return 2;
         }
 
-        return 0x1;
+        return 1;
     }
 }

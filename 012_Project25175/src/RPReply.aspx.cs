@@ -41,8 +41,8 @@ public partial class regsiter_RPReply : System.Web.UI.Page
         Guid gid = new Guid(this.ViewState["gid"].ToString());
         disk_user_Model userModel = bll.GetModel(gid);
 
-        string OldPassword = this.txtOldAnswer.Text;
-        if (OldPassword== EncryptString.Decrypt(userModel.ur_Answer, EncryptString.passKey))
+        string answer = this.txtOldAnswer.Text;
+        if (answer== EncryptString.Decrypt(userModel.ur_Answer, EncryptString.passKey))
         {
             Context.Items["RetrievePass.id"] = userModel.ur_id.ToString();
             Server.Transfer(string.Format("RetrievePass.aspx?id={0}", userModel.ur_id), true);

@@ -159,8 +159,8 @@ public partial class disk_Admin_Catalog_disk_Catalog_List : System.Web.UI.Page
         else
         {
             string[] keyArray = keyList.Split(new char[] { ',' });
-            int num = 0;
-            bool flag = false;
+            int deletedCount = 0;
+            bool deleted = false;
             foreach (string key in keyArray)
             {
                 Guid guidKey = new Guid(key);
@@ -178,18 +178,18 @@ public partial class disk_Admin_Catalog_disk_Catalog_List : System.Web.UI.Page
                     jo.Accumulate("data", string.Format("目录[{0}]存在资源无法删除 请先删除所有资源！", temp.dc_name));
                     continue;
                 }
-                flag = bll.DeleteItem(guidKey, null);
-                if (!flag)
+                deleted = bll.DeleteItem(guidKey, null);
+                if (!deleted)
                 {
                     disk_Catalog_Model temp = bll.GetModel(guidKey);
                     jo.Accumulate("state", -1);
                     jo.Accumulate("data", string.Format("错误！删除目录[{0}]失败！", temp.dc_name));
                 }
-                if (flag)
+                if (deleted)
                 {
-                    num++;
+                    deletedCount++;
                     jo.Accumulate("state", 1);
-                    jo.Accumulate("data", string.Format("已删除{0}个目录！", num));
+                    jo.Accumulate("data", string.Format("已删除{0}个目录！", deletedCount));
                 }
             }
         }

@@ -117,9 +117,9 @@ public partial class disk_Admin_ResourceComment_disk_resourceComment_List : Syst
             try
             {
                 string[] temps = temp.Split(new char[] {','});
-                int num = bll.DeleteList(temps);
+                int deletedCount = bll.DeleteList(temps);
                 jo.Accumulate("state", 1);
-                jo.Accumulate("data", num);
+                jo.Accumulate("data", deletedCount);
             }
             catch(Exception)
             {

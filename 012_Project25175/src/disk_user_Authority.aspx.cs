@@ -92,7 +92,7 @@ public partial class disk_Admin_user_disk_user_Authority : System.Web.UI.Page
             System.Data.DataTable query3DT = faBll.Query(query3);
             List<disk_FunAuthority_Model> falist = faBll.DataTableToList(query3DT);//查询此一级权限下的所有分权限
 
-            int num = falist.Count;
+            int uncheckedCount = falist.Count;
             foreach (disk_FunAuthority_Model famodel in falist)//一级权限下的所有分权限
             {
                 JsonObject json2 = new JsonObject();
@@ -105,7 +105,7 @@ public partial class disk_Admin_user_disk_user_Authority : System.Web.UI.Page
                 if (userAY.Contains(famodel.fa_id))//如果用户已经设置了此权限
                 {
                     json2.Accumulate("checked", true);
-                    num--;
+                    uncheckedCount--;
                 }
                 else
                 {
@@ -114,7 +114,7 @@ public partial class disk_Admin_user_disk_user_Authority : System.Web.UI.Page
                 jsons2.Add(json2);
             }
 
-            json1.Accumulate("checked", (num == 0) ? true : false);
+            json1.Accumulate("checked", (uncheckedCount == 0) ? true : false);
             json1.Accumulate("children", jsons2);
             jsons.Add(json1);
         }

@@ -60,7 +60,7 @@ public partial class disk_Admin_web_backup : System.Web.UI.Page
             MessageBox.Show(this.Page, "数据备份成功！");
             Bind();
         }
-        catch (Exception ex0)
+        catch (Exception ex)
         {
             MessageBox.Show(this.Page, "数据备份失败！");
         }
@@ -104,7 +104,7 @@ public partial class disk_Admin_web_backup : System.Web.UI.Page
             SqlConnection.ClearAllPools();
             Bind();
         }
-        catch (Exception ex0)
+        catch (Exception ex)
         {
             MessageBox.Show(this.Page, "数据库还原失败！");
         }

@@ -15,7 +15,7 @@ public partial class disk__admin_manager_disk_user_disk_user_dataview : System.W
     {
 
         disk_user_BLL disk_user = new disk_user_BLL();
-        disk_user.IsExistAuthority((int)Authority.Or, false, Authority.disk_User_ADD, Authority.disk_User_Delete, Authority.disk_User_Edit);
+        disk_user.IsExistAuthority(Authority.Or, false, Authority.disk_User_ADD, Authority.disk_User_Delete, Authority.disk_User_Edit);
         if (Request["rows"] != null && Request["page"] != null)
         {
             int pagesize = int.Parse(Request["rows"].ToString());

@@ -13,7 +13,7 @@ public partial class disk__admin_manager_disk_user_disk_user_insert : System.Web
     protected void Page_Load(object sender, EventArgs e)
     {
         disk_user_BLL disk_user = new disk_user_BLL();
-        disk_user.IsExistAuthority((int)Authority.AND, false, Authority.disk_User_ADD);
+        disk_user.IsExistAuthority(Authority.AND, false, Authority.disk_User_ADD);
 
         if (!IsPostBack)
         {

@@ -18,7 +18,7 @@ public partial class disk__admin_manager_disk_user_disk_user_setAS : System.Web.
     protected void Page_Load(object sender, EventArgs e)
     {
         disk_user_BLL disk_user = new disk_user_BLL();
-        disk_user.IsExistAuthority((int)Authority.AND, false, Authority.disk_User_Edit);
+        disk_user.IsExistAuthority(Authority.AND, false, Authority.disk_User_Edit);
         if (!IsPostBack)
         {
             if (Request["setID"] != null)

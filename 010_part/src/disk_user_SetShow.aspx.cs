@@ -26,14 +26,14 @@ public partial class disk__admin_manager_disk_user_disk_user_SetShow : System.We
             string column = Request["column"].ToString();
             disk_user_BLL bll = new disk_user_BLL();
 
-            disk_user_Model iml = bll.GetModel(new Guid(Request["id"].ToString()));
+            disk_user_Model model = bll.GetModel(new Guid(Request["id"].ToString()));
             if (column == "ur_isLogin")
-                iml.ur_isLogin = show;
+                model.ur_isLogin = show;
 
 
-            bool isSc = bll.Update(iml);
+            bool isSuccess = bll.Update(model);
 
-            if (isSc)
+            if (isSuccess)
             {
                 json.Accumulate("state", 1);
                 json.Accumulate("data", "已保存设置！");

@@ -51,17 +51,17 @@ public partial class disk__admin_manager_disk_user_disk_user_dataview : System.W
             {
                 DataRow row = dt.Rows[i];
 
-                JsonObject be = new JsonObject();
-                be.Accumulate("id", row[disk_user_DAL.ur_id].ToString());
-                be.Accumulate("ur_index", row[disk_user_DAL.ur_index].ToString());
-                be.Accumulate("ur_name", row[disk_user_DAL.ur_name].ToString());
-                be.Accumulate("ur_user", row[disk_user_DAL.ur_user].ToString());
-                be.Accumulate("ur_isLogin", row[disk_user_DAL.ur_isLogin].ToString());
-                be.Accumulate("ur_isAdmin", row[disk_user_DAL.ur_isAdmin].ToString());
-                be.Accumulate("ur_cdate", row[disk_user_DAL.ur_cdate].ToString());
-                be.Accumulate("ur_note", row[disk_user_DAL.ur_note].ToString());
+                JsonObject item = new JsonObject();
+                item.Accumulate("id", row[disk_user_DAL.ur_id].ToString());
+                item.Accumulate("ur_index", row[disk_user_DAL.ur_index].ToString());
+                item.Accumulate("ur_name", row[disk_user_DAL.ur_name].ToString());
+                item.Accumulate("ur_user", row[disk_user_DAL.ur_user].ToString());
+                item.Accumulate("ur_isLogin", row[disk_user_DAL.ur_isLogin].ToString());
+                item.Accumulate("ur_isAdmin", row[disk_user_DAL.ur_isAdmin].ToString());
+                item.Accumulate("ur_cdate", row[disk_user_DAL.ur_cdate].ToString());
+                item.Accumulate("ur_note", row[disk_user_DAL.ur_note].ToString());
 
-                array.Add(be);
+                array.Add(item);
             }
 
             json.Accumulate("rows", array);

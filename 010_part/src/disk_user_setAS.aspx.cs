@@ -33,11 +33,11 @@ public partial class disk__admin_manager_disk_user_disk_user_setAS : System.Web.
                 query.AddColumn("*");
                 query.AddOrder(disk_Function_DAL.f_sort);
                 DataTable dt = bll.Query(query);
-                var fuc = function.DataTableToList(dt);
+                var functions = function.DataTableToList(dt);
 
                 disk_FunAuthority_BLL function_Authority_BLL = new disk_FunAuthority_BLL();
 
-                foreach (var item in fuc)
+                foreach (var item in functions)
                 {
                     JsonObject json = new JsonObject();
                     json.Accumulate("id", item.f_id);
@@ -59,7 +59,7 @@ public partial class disk__admin_manager_disk_user_disk_user_setAS : System.Web.
                     funQuery.AddOrder(disk_FunAuthority_DAL.fa_sort);
                     funQuery.AddParam(disk_FunAuthority_DAL.fa_fidParam(), item.f_id);
                     var listAu = function_Authority_BLL.DataTableToList(function_Authority_BLL.Query(funQuery));
-                    int i = listAu.Count;
+                    int uncheckedCount = listAu.Count;
                     foreach (var l in listAu)
                     {
                         JsonObject jsonList = new JsonObject();
@@ -73,7 +73,7 @@ public partial class disk__admin_manager_disk_user_disk_user_setAS : System.Web.
                         if (addAuthoritys.Contains(l.fa_id))
                         {
                             jsonList.Accumulate("checked", true);
-                            i--;
+                            uncheckedCount--;
                         }
                         else
                         {
@@ -84,7 +84,7 @@ public partial class disk__admin_manager_disk_user_disk_user_setAS : System.Web.
                     }
 
 
-                    json.Accumulate("checked", i != 0 ? false : true);
+                    json.Accumulate("checked", uncheckedCount != 0 ? false : true);
                     json.Accumulate("children", child);
 
 

@@ -22,11 +22,11 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Del
         #region 删除项
         if (Request["deleteKey"] != null)
         {
-            disk_ResourceFile_BLL model = new disk_ResourceFile_BLL();
+            disk_ResourceFile_BLL rfbll = new disk_ResourceFile_BLL();
 
             JsonObject jsonResutl = new JsonObject();
 
-            disk_ResourceFile_Model dfModel = model.GetModel(new Guid(Request["deleteKey"].ToString()));
+            disk_ResourceFile_Model dfModel = rfbll.GetModel(new Guid(Request["deleteKey"].ToString()));
 
             if (dfModel == null)
             {
@@ -36,7 +36,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Del
             }
             else
             {
-                bool isSuccess = model.DeleteItem(dfModel.df_id);
+                bool isSuccess = rfbll.DeleteItem(dfModel.df_id);
                 if (isSuccess)
                 {
                     if(dfModel.df_path!=string.Empty && File.Exists(Server.MapPath(string.Format("~/{0}",dfModel.df_path))))
@@ -60,7 +60,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Del
         #region 删除批量项
         else if (Request["deleteList"] != null)
         {
-            disk_ResourceFile_BLL rfmodel = new disk_ResourceFile_BLL();
+            disk_ResourceFile_BLL rfbll = new disk_ResourceFile_BLL();
             JsonObject jsonResutl = new JsonObject();
 
             string deleteIDs = Request["deleteList"].ToString().Trim();
@@ -76,12 +76,12 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Del
                 int deleteCount = 0;
                 foreach (string deid in deLists)
                 {
-                    disk_ResourceFile_Model mymodel = rfmodel.GetModel(new Guid(deid));
+                    disk_ResourceFile_Model mymodel = rfbll.GetModel(new Guid(deid));
                     if (mymodel == null)
                     {
                         continue;
                     }
-                    bool isSuccess = rfmodel.DeleteItem(mymodel.df_id);
+                    bool isSuccess = rfbll.DeleteItem(mymodel.df_id);
                     if (isSuccess)
                     {
                         deleteCount++;
@@ -105,10 +105,10 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Del
 
         else if (Request["deleteFile"] != null)
         {
-            disk_ResourceFile_BLL rfmodel = new disk_ResourceFile_BLL();
+            disk_ResourceFile_BLL rfbll = new disk_ResourceFile_BLL();
             JsonObject jsonResutl = new JsonObject();
 
-            disk_ResourceFile_Model mymodel = rfmodel.GetModel(new Guid(Request["deleteFile"].ToString()));
+            disk_ResourceFile_Model mymodel = rfbll.GetModel(new Guid(Request["deleteFile"].ToString()));
 
             if (mymodel == null)
             {
@@ -127,7 +127,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Del
                     if (mymodel.df_path != string.Empty)
                     {
                         mymodel.df_path = string.Empty;
-                        rfmodel.Update(mymodel);
+                        rfbll.Update(mymodel);
                     }
                     jsonResutl.Accumulate("state", 1);
                     jsonResutl.Accumulate("data", "已删除该项的资源文件!");

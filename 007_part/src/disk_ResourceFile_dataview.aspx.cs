@@ -22,11 +22,11 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_dat
    
     protected void Page_Load(object sender, EventArgs e)
     {
-        disk_user_BLL db = new disk_user_BLL();
+        disk_user_BLL ubll = new disk_user_BLL();
         //权限
         int authority = Authority.Or;
         bool isAdmin = false;
-        List<string> AuthorityList = db.IsExistAuthority(authority, isAdmin, new string[] { Authority.disk_ResourceFile_Add, Authority.disk_ResourceFile_Delete, Authority.disk_ResourceFile_Edit });
+        List<string> AuthorityList = ubll.IsExistAuthority(authority, isAdmin, new string[] { Authority.disk_ResourceFile_Add, Authority.disk_ResourceFile_Delete, Authority.disk_ResourceFile_Edit });
         //验证session
         disk_user_BLL.AdminNotLoginBack();
 

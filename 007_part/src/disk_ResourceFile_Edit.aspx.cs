@@ -118,11 +118,11 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Edi
             {
                 Directory.CreateDirectory(savePath);
             }
-            string tp = fileName.Length > 55 && Path.GetFileNameWithoutExtension(fileName).Length > 50 ? (Path.GetFileNameWithoutExtension(fileName)).Substring(0, 50) : Path.GetFileNameWithoutExtension(fileName);
+            string baseName = fileName.Length > 55 && Path.GetFileNameWithoutExtension(fileName).Length > 50 ? (Path.GetFileNameWithoutExtension(fileName)).Substring(0, 50) : Path.GetFileNameWithoutExtension(fileName);
 
-            uploadPath = Path.Combine(savePath, string.Format("{0}_{1}{2}", tp, dfModel.df_id.ToString(), fileExt));
+            uploadPath = Path.Combine(savePath, string.Format("{0}_{1}{2}", baseName, dfModel.df_id.ToString(), fileExt));
             oldFilePath = string.Format(Server.MapPath(string.Format("~/{0}", dfModel.df_path)));
-            dfModel.df_path = string.Format("{0}{1}/{2}", "/disk/uploads", catalogPath, string.Format("{0}_{1}{2}", tp, dfModel.df_id.ToString(), fileExt));
+            dfModel.df_path = string.Format("{0}{1}/{2}", "/disk/uploads", catalogPath, string.Format("{0}_{1}{2}", baseName, dfModel.df_id.ToString(), fileExt));
             dfModel.df_size = InputFile.ContentLength;            
             dfModel.df_ext = fileExt;
         }

@@ -91,9 +91,9 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Ins
             {
                 Directory.CreateDirectory(savePath);
             }
-           string  tp = fileName.Length > 55 && Path.GetFileNameWithoutExtension(fileName).Length > 50 ? (Path.GetFileNameWithoutExtension(fileName)).Substring(0, 50) : Path.GetFileNameWithoutExtension(fileName);
-            uploadFilePath = Path.Combine(savePath, string.Format("{0}_{1}{2}",tp,df_id.ToString(), fileExt));
-            filePath = string.Format("{0}{1}/{2}", "/disk/uploads", path, string.Format("{0}_{1}{2}", tp, df_id.ToString(), fileExt));
+           string  baseName = fileName.Length > 55 && Path.GetFileNameWithoutExtension(fileName).Length > 50 ? (Path.GetFileNameWithoutExtension(fileName)).Substring(0, 50) : Path.GetFileNameWithoutExtension(fileName);
+            uploadFilePath = Path.Combine(savePath, string.Format("{0}_{1}{2}",baseName,df_id.ToString(), fileExt));
+            filePath = string.Format("{0}{1}/{2}", "/disk/uploads", path, string.Format("{0}_{1}{2}", baseName, df_id.ToString(), fileExt));
         }
 
         disk_ResourceFile_Model dfModel = new disk_ResourceFile_Model();

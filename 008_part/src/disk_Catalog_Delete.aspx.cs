@@ -39,8 +39,8 @@ public partial class disk__admin_manager_disk_Catalog_disk_Catalog_Delete : Syst
             {
                 // Ids are comma separated; empty pieces from stray commas are passed through as
                 // they are.
-                string[] id = deleteList.Split(',');
-                bll.DeleteCatalogList(id, json);
+                string[] ids = deleteList.Split(',');
+                bll.DeleteCatalogList(ids, json);
             }
 
             Response.Write(json);

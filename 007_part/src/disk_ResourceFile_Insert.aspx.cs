@@ -62,8 +62,7 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Ins
 
         disk_Catalog_BLL cbll = new disk_Catalog_BLL();
         disk_ResourceFile_BLL rfbll = new disk_ResourceFile_BLL();
-        string did = Request["catalog"].ToString();
-        Guid dcid = new Guid(did); //目录的guid编号
+        Guid dcid = new Guid(Request["catalog"].ToString()); //目录的guid编号
         string filePath = string.Empty; //信纸在数据的路径
         string fileExt = string.Empty; //文件的扩展名
         string fileName = string.Empty;

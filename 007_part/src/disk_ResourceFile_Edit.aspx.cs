@@ -62,7 +62,6 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Edi
     public void bindTerm()
     {
         disk_Term_BLL tbll = new disk_Term_BLL();
-        disk_Term_BLL dmbll = new disk_Term_BLL();
         StaticOper.FillDwList(tbll.Fill(), ddlTerm, false);
     }
     

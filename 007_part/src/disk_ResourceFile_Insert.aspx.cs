@@ -75,7 +75,6 @@ public partial class disk__admin_manager_disk_ResourceFile_disk_ResourceFile_Ins
 
             fileName = InputFile.FileName;
             fileExt = Path.GetExtension(fileName).Trim().ToLower(); //上传文件的扩展名
-            string filenametrim = Path.GetFileNameWithoutExtension(fileName).Trim().ToLower(); //上传文件名（不含扩展名）
 
             if (!PageValidate.allowList.Contains(fileExt))
             {

@@ -109,7 +109,7 @@ namespace ASP {
             }
             // 检查并设置用户名的查询参数
             if ((Request["ur_name"] != null) && (Request["ur_name"].ToString().Trim() != string.Empty)) {
-                // The name and file-name filters use Like matching instead of Equal, so a partial
+                // The name and file-name filters use Contains matching instead of Equals, so a partial
                 // name can match several rows.
                 query.AddParam(WebDisk_DAL.disk_user_DAL.ur_nameParam(), Request["ur_name"].ToString().Trim(), disk_DBUtility.OperType.Contains);
             }

@@ -6,16 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 public class disk__admin_manager_disk_ResourceComment_disk_ResourceComment_dataview : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
-    protected System.Web.Profile.DefaultProfile Profile {
-        get {
-            return (System.Web.Profile.DefaultProfile)this.Context.Profile;
-        }
-    }
-    protected System.Web.HttpApplication ApplicationInstance {
-        get {
-            return this.Context.ApplicationInstance;
-        }
-    }
     /// <summary>
     /// 评论列表数据（datagrid 的 rows/page），连接用户与资源文件取 ur_name、df_name
     /// </summary>
@@ -94,7 +84,7 @@ public class disk__admin_manager_disk_ResourceComment_disk_ResourceComment_datav
             query.AddParam(WebDisk_DAL.disk_ResourceComment_DAL.rc_cdateParam(), System.DateTime.Parse(Request["rc_cdate"].ToString().Trim()), disk_DBUtility.OperType.Equals);
         }
 
-        // User name and file name match partially (Like); every other field matches exactly.
+        // User name and file name match partially (Contains); every other field matches exactly.
         if (Request["ur_name"] != null && Request["ur_name"].ToString().Trim() != string.Empty) {
             query.AddParam(WebDisk_DAL.disk_user_DAL.ur_nameParam(), Request["ur_name"].ToString().Trim(), disk_DBUtility.OperType.Contains);
         }

@@ -6,24 +6,7 @@ namespace ASP {
     /// <summary>
     ///_disk__admin_manager_disk_ResourceScore_disk_ResourceScore_dataview 的摘要说明
     ///</summary>
-    [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public class disk__admin_manager_disk_ResourceScore_disk_ResourceScore_dataview : global::System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
-        
-        /// <summary>
-        /// Casts the context profile to DefaultProfile; this throws InvalidCastException if a
-        /// different profile type is configured.
-        /// </summary>
-        protected global::System.Web.Profile.DefaultProfile Profile {
-            get {
-                return ((global::System.Web.Profile.DefaultProfile)(this.Context.Profile));
-            }
-        }
-        
-        protected global::System.Web.HttpApplication ApplicationInstance {
-            get {
-                return this.Context.ApplicationInstance;
-            }
-        }
         
         /// <summary>
         /// 评分列表数据（datagrid 的 rows/page），连接用户与资源文件取 ur_name、df_name

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Web;
-using System.Web.Profile;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -18,14 +17,6 @@ using System.IO;
 public partial class disk_Admin_web_backup : System.Web.UI.Page
 {
     string dir = string.Empty; 
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
     protected void Page_Load(object sender, EventArgs e)
     {
         dir = Server.MapPath("~/disk/Admin/web/databaseBak/");

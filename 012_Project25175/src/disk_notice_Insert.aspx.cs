@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using System.Web.Profile;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -16,15 +15,6 @@ using disk_Common;
 
 public partial class disk_Admin_notice_disk_notice_Insert : System.Web.UI.Page
 {
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
-
     protected void Page_Load(object sender, EventArgs e)
     {
         //非法登录的退回首页

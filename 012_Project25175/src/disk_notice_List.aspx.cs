@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Web;
-using System.Web.Profile;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -18,15 +17,6 @@ using disk_Common;
 
 public partial class disk_Admin_notice_disk_notice_List : System.Web.UI.Page
 {
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
-
     //删除
     public bool notDelete = false;
     //修改

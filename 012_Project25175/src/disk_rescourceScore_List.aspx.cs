@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Web;
-using System.Web.Profile;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -17,15 +16,6 @@ using disk_Common;
 
 public partial class disk_Admin_ResourceScore_disk_rescourceScore_List : System.Web.UI.Page
 {
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)Context.Profile; }
-    }
-    protected HttpApplication ApplicationInstance
-    {
-        get { return Context.ApplicationInstance; }
-    }
-
     protected void Page_Load(object sender, EventArgs e)
     {
         ////权限控制

@@ -226,7 +226,7 @@ namespace WebDisk_DAL
         /// </summary>
         public bool DeleteItem(Guid key)
         {
-            return DeleteItem(key, (SqlTransaction)null);
+            return DeleteItem(key, null);
         }
 
         /// <summary>

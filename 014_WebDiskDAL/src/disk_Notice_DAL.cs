@@ -153,10 +153,10 @@ namespace WebDisk_DAL
 		    sqlParameters[0].Value = model.n_id == Guid.Empty ? Convert.DBNull : (object)model.n_id;
             // n_title, n_message, n_top and n_open are passed as-is, with no empty-value-to-NULL
             // mapping like the id and date get.
-            sqlParameters[1].Value = (object)model.n_title;
-            sqlParameters[2].Value = (object)model.n_message;
-            sqlParameters[3].Value = (object)model.n_top;
-            sqlParameters[4].Value = (object)model.n_open;
+            sqlParameters[1].Value = model.n_title;
+            sqlParameters[2].Value = model.n_message;
+            sqlParameters[3].Value = model.n_top;
+            sqlParameters[4].Value = model.n_open;
 			// DateTime.MinValue counts as "not set" and becomes NULL, since it lies outside the
 			// range of SQL Server datetime.
 			sqlParameters[5].Value = model.n_cdate == System.DateTime.MinValue ? Convert.DBNull : (object)model.n_cdate;
@@ -243,10 +243,10 @@ namespace WebDisk_DAL
             // An empty id becomes NULL, and "n_id = NULL" matches no row, so the method then
             // returns false.
             parameters[0].Value = model.n_id == Guid.Empty ? Convert.DBNull : (object)model.n_id;
-            parameters[1].Value = (object)model.n_title;
-            parameters[2].Value = (object)model.n_message;
-            parameters[3].Value = (object)model.n_top;
-            parameters[4].Value = (object)model.n_open;
+            parameters[1].Value = model.n_title;
+            parameters[2].Value = model.n_message;
+            parameters[3].Value = model.n_top;
+            parameters[4].Value = model.n_open;
             parameters[5].Value = model.n_cdate == System.DateTime.MinValue ? Convert.DBNull : (object)model.n_cdate;
             int rows = 0;
             if (tran != null)
@@ -309,7 +309,7 @@ namespace WebDisk_DAL
             strSql.Append(" where n_id=@n_id ");
             SqlParameter[] parameters = new SqlParameter[] {
 				new SqlParameter("@n_id", SqlDbType.UniqueIdentifier,16)			};
-            parameters[0].Value = (object)n_id;
+            parameters[0].Value = n_id;
 
 
             WebDisk_Model.disk_Notice_Model model = new WebDisk_Model.disk_Notice_Model();
@@ -375,7 +375,7 @@ namespace WebDisk_DAL
             SqlParameter[] parameters = new SqlParameter[] {
 				new SqlParameter("@n_id", SqlDbType.UniqueIdentifier,16)			};
 
-            parameters[0].Value = (object)key;
+            parameters[0].Value = key;
             int rows = 0;
             if (tran != null)
             {

@@ -135,7 +135,7 @@ namespace WebDisk_DAL
 		    // Each guid column gets NULL when Guid.Empty, so a missing file or user id is stored
 		    // as NULL instead of the zero guid.
 		    sqlParameters[0].Value = model.rc_id == Guid.Empty ? Convert.DBNull : (object)model.rc_id;
-            sqlParameters[1].Value = (object)model.rc_comment;
+            sqlParameters[1].Value = model.rc_comment;
 			sqlParameters[2].Value = model.rc_dfid == Guid.Empty ? Convert.DBNull : (object)model.rc_dfid;
 			sqlParameters[3].Value = model.rc_urid == Guid.Empty ? Convert.DBNull : (object)model.rc_urid;
 			// DateTime.MinValue means "not set" and becomes NULL, being below the range of SQL
@@ -218,7 +218,7 @@ namespace WebDisk_DAL
 
             // An empty rc_id becomes NULL, which matches no row and makes the method return false.
             parameters[0].Value = model.rc_id == Guid.Empty ? Convert.DBNull : (object)model.rc_id;
-            parameters[1].Value = (object)model.rc_comment;
+            parameters[1].Value = model.rc_comment;
             // Clearing rc_dfid or rc_urid to Guid.Empty stores NULL in that column.
             parameters[2].Value = model.rc_dfid == Guid.Empty ? Convert.DBNull : (object)model.rc_dfid;
             parameters[3].Value = model.rc_urid == Guid.Empty ? Convert.DBNull : (object)model.rc_urid;
@@ -253,7 +253,7 @@ namespace WebDisk_DAL
             strSql.Append(" where rc_id=@rc_id ");
             SqlParameter[] parameters = new SqlParameter[] {
 				new SqlParameter("@rc_id", SqlDbType.UniqueIdentifier,16)			};
-            parameters[0].Value = (object)rc_id;
+            parameters[0].Value = rc_id;
 
 
             WebDisk_Model.disk_ResourceComment_Model model = new WebDisk_Model.disk_ResourceComment_Model();
@@ -314,7 +314,7 @@ namespace WebDisk_DAL
             SqlParameter[] parameters = new SqlParameter[] {
 				new SqlParameter("@rc_id", SqlDbType.UniqueIdentifier,16)			};
 
-            parameters[0].Value = (object)key;
+            parameters[0].Value = key;
             int rows = 0;
             if (tran != null)
             {

@@ -151,7 +151,6 @@ namespace WebDisk_DAL
 					new SqlParameter("@asa_id", SqlDbType.UniqueIdentifier,16)		};
 			parameters[0].Value = asa_id;
 
-			disk_AS_Authority_Model model=new disk_AS_Authority_Model();
             DataRow ds= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
 			return ds;
         }

@@ -157,7 +157,6 @@ namespace WebDisk_DAL
 					new SqlParameter("@as_id", SqlDbType.UniqueIdentifier,16)		};
 			parameters[0].Value = as_id;
 
-			disk_AuthoritySet_Model model=new disk_AuthoritySet_Model();
             DataRow ds= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
 			return ds;
         }

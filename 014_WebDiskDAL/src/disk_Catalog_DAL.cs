@@ -239,7 +239,6 @@ namespace WebDisk_DAL
             SqlParameter[] parameters = {
 					new SqlParameter("@dc_id", SqlDbType.UniqueIdentifier,16) };
             parameters[0].Value = dc_id;
-            disk_Catalog_Model model = new disk_Catalog_Model();
             // Null or empty results are whatever SQLServerHelper.DataRow returns when no row
             // matches.
             DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);

@@ -175,7 +175,6 @@ namespace WebDisk_DAL
             SqlParameter[] parameters = {
 					new SqlParameter("@c_id", SqlDbType.Int,4) };
             parameters[0].Value = c_id;
-            disk_Config_Model model = new disk_Config_Model();
             // The result for a missing id is whatever SQLServerHelper.DataRow returns when nothing
             // matches.
             DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);

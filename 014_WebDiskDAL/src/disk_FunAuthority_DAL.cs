@@ -147,7 +147,6 @@ namespace WebDisk_DAL
 					new SqlParameter("@fa_id", SqlDbType.UniqueIdentifier,16)		};
 			parameters[0].Value = fa_id;
 
-			disk_FunAuthority_Model model=new disk_FunAuthority_Model();
             DataRow ds= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
 			return ds;
         }

@@ -158,7 +158,6 @@ namespace WebDisk_DAL
 					new SqlParameter("@f_id", SqlDbType.UniqueIdentifier,16)			};
 			parameters[0].Value = f_id;
 
-			WebDisk_Model.disk_Function_Model model=new WebDisk_Model.disk_Function_Model();
 			DataRow row=SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text,strSql.ToString(),parameters);
             return row;
 		}

@@ -302,8 +302,7 @@ namespace WebDisk_DAL
         public DataRow GetDataItem(Guid n_id)
         {
             StringBuilder strSql = new StringBuilder();
-            // Returns the row as it comes from SQLServerHelper.DataRow; the model built below is
-            // never filled or returned.
+            // Returns the row as it comes from SQLServerHelper.DataRow.
             strSql.Append("select n_id, n_title, n_message, n_index, n_top, n_open, n_cdate  ");
             strSql.Append(string.Format("  from {0} ", TableName));
             strSql.Append(" where n_id=@n_id ");
@@ -312,7 +311,6 @@ namespace WebDisk_DAL
             parameters[0].Value = n_id;
 
 
-            WebDisk_Model.disk_Notice_Model model = new WebDisk_Model.disk_Notice_Model();
             DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
             return dataRow;
         }

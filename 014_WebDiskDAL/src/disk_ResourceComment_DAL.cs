@@ -247,7 +247,7 @@ namespace WebDisk_DAL
         public DataRow GetDataItem(Guid rc_id)
         {
             StringBuilder strSql = new StringBuilder();
-            // Only the fetched row is returned; the model built below stays unused.
+            // Only the fetched row is returned.
             strSql.Append("select rc_id, rc_index, rc_comment, rc_dfid, rc_urid, rc_cdate  ");
             strSql.Append(string.Format("  from {0} ", TableName));
             strSql.Append(" where rc_id=@rc_id ");
@@ -256,7 +256,6 @@ namespace WebDisk_DAL
             parameters[0].Value = rc_id;
 
 
-            WebDisk_Model.disk_ResourceComment_Model model = new WebDisk_Model.disk_ResourceComment_Model();
             DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
             return dataRow;
         }

@@ -233,7 +233,6 @@ namespace WebDisk_DAL
 					new SqlParameter("@rs_id", SqlDbType.UniqueIdentifier,16)			};
 			parameters[0].Value = rs_id;
 
-            disk_ResourceScore_Model model = new disk_ResourceScore_Model();
             // Returns the matching row. The shape of the result when no row matches is decided by
             // SQLServerHelper.DataRow.
             DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);

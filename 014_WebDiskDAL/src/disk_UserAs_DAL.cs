@@ -155,7 +155,6 @@ public static SqlParameter uas_cdateParam() {
 			SqlParameter[] para = {
 					new SqlParameter("@uas_id", SqlDbType.UniqueIdentifier,16)			};
 			para[0].Value = uas_id;
-			disk_UserAs_Model model=new disk_UserAs_Model();
 			DataRow row= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), para);
 			return row;
 		}

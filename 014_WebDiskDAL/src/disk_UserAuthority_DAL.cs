@@ -166,7 +166,6 @@ public static SqlParameter ua_cdateParam() {
 			SqlParameter[] para = {
 					new SqlParameter("@ua_id", SqlDbType.UniqueIdentifier,16)			};
 			para[0].Value = ua_id;
-			disk_UserAuthority_Model model=new disk_UserAuthority_Model();
 			DataRow row= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), para);
 			return row;
 		}

@@ -296,7 +296,6 @@ namespace WebDisk_DAL
 					new SqlParameter("@ur_id", SqlDbType.UniqueIdentifier,16)			};
 			parameters[0].Value = ur_id;
 
-			WebDisk_Model.disk_user_Model model=new WebDisk_Model.disk_user_Model();
 			DataRow row=SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text,strSql.ToString(),parameters);
 			return row;
 		}

@@ -151,8 +151,7 @@ namespace WebDisk_DAL
 					new SqlParameter("@asa_id", SqlDbType.UniqueIdentifier,16)		};
 			parameters[0].Value = asa_id;
 
-            DataRow ds= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-			return ds;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
 
         /// <summary>

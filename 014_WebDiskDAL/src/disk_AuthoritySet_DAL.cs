@@ -157,8 +157,7 @@ namespace WebDisk_DAL
 					new SqlParameter("@as_id", SqlDbType.UniqueIdentifier,16)		};
 			parameters[0].Value = as_id;
 
-            DataRow ds= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-			return ds;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
 
         /// <summary>

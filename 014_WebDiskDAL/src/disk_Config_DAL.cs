@@ -177,9 +177,7 @@ namespace WebDisk_DAL
             parameters[0].Value = c_id;
             // The result for a missing id is whatever SQLServerHelper.DataRow returns when nothing
             // matches.
-            DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-
-            return row;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
         #endregion
 
@@ -299,8 +297,7 @@ namespace WebDisk_DAL
             // operType chooses the comparison. The column comes from SourceColumn, so the parameter
             // should come from the factories above.
             string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataTable table = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
-            return table;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
         /// <summary>
         /// 获得一行数据
@@ -313,8 +310,7 @@ namespace WebDisk_DAL
         {
             // Same rule as GetWhereDataTable. Returns one row selected by SQLServerHelper.DataRow.
             string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
-            return row;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
         /// <summary>
         /// 获得数据列表数量
@@ -326,8 +322,7 @@ namespace WebDisk_DAL
         {
             // The count of rows whose SourceColumn compares with value as operType says.
             string sql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
-            return count;
+            return Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
         }
         #endregion
     }

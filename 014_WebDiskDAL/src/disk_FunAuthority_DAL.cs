@@ -147,8 +147,7 @@ namespace WebDisk_DAL
 					new SqlParameter("@fa_id", SqlDbType.UniqueIdentifier,16)		};
 			parameters[0].Value = fa_id;
 
-            DataRow ds= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-			return ds;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
 
         /// <summary>

@@ -158,8 +158,7 @@ namespace WebDisk_DAL
 					new SqlParameter("@f_id", SqlDbType.UniqueIdentifier,16)			};
 			parameters[0].Value = f_id;
 
-			DataRow row=SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text,strSql.ToString(),parameters);
-            return row;
+			return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text,strSql.ToString(),parameters);
 		}
         /// <summary>
         /// 批量删除数据

@@ -311,8 +311,7 @@ namespace WebDisk_DAL
             parameters[0].Value = n_id;
 
 
-            DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return dataRow;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
         #endregion
 
@@ -431,8 +430,7 @@ namespace WebDisk_DAL
             // operType chooses the comparison on the parameter's SourceColumn.
             string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_Notice_DAL.TableName);
 
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
         }
 
         /// <summary>
@@ -444,8 +442,7 @@ namespace WebDisk_DAL
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
             string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_Notice_DAL.TableName);
-            DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
-            return dataRow;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
         }
 
 
@@ -461,8 +458,7 @@ namespace WebDisk_DAL
             // returned.
             string strSql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_Notice_DAL.TableName);
 
-            int ncount = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter));
-            return ncount;
+            return Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter));
         }
         #endregion
 

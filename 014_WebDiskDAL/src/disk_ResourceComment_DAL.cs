@@ -256,8 +256,7 @@ namespace WebDisk_DAL
             parameters[0].Value = rc_id;
 
 
-            DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return dataRow;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
         #endregion
 
@@ -370,8 +369,7 @@ namespace WebDisk_DAL
             // overwritten.
             string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_ResourceComment_DAL.TableName);
 
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
         }
 
         /// <summary>
@@ -383,8 +381,7 @@ namespace WebDisk_DAL
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
             string strSql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_ResourceComment_DAL.TableName);
-            DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
-            return dataRow;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter);
         }
 
 
@@ -399,8 +396,7 @@ namespace WebDisk_DAL
             // Counts the rows where the parameter's column compares with value as operType says.
             string strSql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), disk_ResourceComment_DAL.TableName);
 
-            int ncount = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter));
-            return ncount;
+            return Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql, sqlParameter));
         }
         #endregion
 

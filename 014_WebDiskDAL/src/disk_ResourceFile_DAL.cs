@@ -364,8 +364,7 @@ namespace WebDisk_DAL
             // The key is bound as given. Guid.Empty is not turned into NULL here, unlike in Add
             // and Update.
             parameters[0].Value = df_id;
-            DataRow row = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return row;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
         #endregion
 
@@ -523,8 +522,7 @@ namespace WebDisk_DAL
             CheckColumnName(sqlParameter.SourceColumn);
             StringBuilder strSql = new StringBuilder();
             strSql.Append(string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName));
-            DataTable result = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter);
-            return result;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter);
         }
         /// <summary>
         /// 获取相应条件下的DataRow
@@ -537,8 +535,7 @@ namespace WebDisk_DAL
             CheckColumnName(sqlParameter.SourceColumn);
             StringBuilder strSql = new StringBuilder();
             strSql.Append(string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName));
-            DataRow result = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter);
-            return result;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter);
         }
 
 
@@ -553,8 +550,7 @@ namespace WebDisk_DAL
             CheckColumnName(sqlParameter.SourceColumn);
             StringBuilder strSql = new StringBuilder();
             strSql.Append(string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName));
-            int result = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter));
-            return result;
+            return Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), sqlParameter));
         }
 
         #endregion

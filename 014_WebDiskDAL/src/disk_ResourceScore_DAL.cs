@@ -167,8 +167,7 @@ namespace WebDisk_DAL
             // The whole statement text comes from the query object; only its parameters are bound
             // separately.
             string commandText = query.ToSql();
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, commandText, query.ToParameter().ToArray());
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, commandText, query.ToParameter().ToArray());
         }		
 
 		/// <summary>
@@ -235,8 +234,7 @@ namespace WebDisk_DAL
 
             // Returns the matching row. The shape of the result when no row matches is decided by
             // SQLServerHelper.DataRow.
-            DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-			return dataRow;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
 		}
 
 		/// <summary>
@@ -351,8 +349,7 @@ namespace WebDisk_DAL
             // operType chooses the comparison. The column comes from the parameter's SourceColumn,
             // so use the factory methods above.
             string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
         /// <summary>
         /// 根据传入的条件参数返回一行记录
@@ -362,8 +359,7 @@ namespace WebDisk_DAL
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, Object value, OperType operType)
         {
             string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataRow da = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
-            return da;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
 
         /// <summary>
@@ -377,8 +373,7 @@ namespace WebDisk_DAL
         {
             // Counts rows whose SourceColumn column compares with value as operType says.
             string sql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
-            return count;
+            return Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
         }
 
         /// <summary>

@@ -141,8 +141,7 @@ namespace WebDisk_DAL
         public DataTable QueryData(MyQuery query)
         {
             string commandText = query.ToSql();
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, commandText, query.ToParameter().ToArray());
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, commandText, query.ToParameter().ToArray());
         }
 
         /// <summary>
@@ -200,8 +199,7 @@ namespace WebDisk_DAL
             parameters[0].Value = t_id;
 
             // Returns the term row, including t_index, for the given id.
-            DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return dataRow;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
 
         /// <summary>
@@ -317,8 +315,7 @@ namespace WebDisk_DAL
             // operType chooses the comparison. The column name comes from the SourceColumn of the
             // parameter passed in.
             string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
         /// <summary>
         /// 根据传入的条件参数返回一行记录
@@ -328,8 +325,7 @@ namespace WebDisk_DAL
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, Object value, OperType operType)
         {
             string sql = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataRow da = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
-            return da;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter);
         }
 
         /// <summary>
@@ -343,8 +339,7 @@ namespace WebDisk_DAL
         {
             // Count of terms whose SourceColumn value compares with value as operType says.
             string sql = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
-            return count;
+            return Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sql, sqlParameter));
         }
 
         /// <summary>
@@ -387,8 +382,7 @@ namespace WebDisk_DAL
 					new SqlParameter("@t_current", SqlDbType.Bit,1)			};
             parameters[0].Value = true;
 
-            DataRow dataRow = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
-            return dataRow;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), parameters);
         }
 
         /// <summary>
@@ -401,8 +395,7 @@ namespace WebDisk_DAL
             StringBuilder strSql = new StringBuilder();
             strSql.Append("select t_id, t_name  ");
             strSql.Append(string.Format("  from {0}  order by t_index", TableName));
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql.ToString());
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, strSql.ToString());
         }
         #endregion  BasicMethod
 

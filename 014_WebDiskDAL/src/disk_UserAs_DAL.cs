@@ -155,8 +155,7 @@ public static SqlParameter uas_cdateParam() {
 			SqlParameter[] para = {
 					new SqlParameter("@uas_id", SqlDbType.UniqueIdentifier,16)			};
 			para[0].Value = uas_id;
-			DataRow row= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), para);
-			return row;
+			return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), para);
 		}
         /// <summary>
         /// 批量删除

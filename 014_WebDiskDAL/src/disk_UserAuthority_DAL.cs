@@ -166,8 +166,7 @@ public static SqlParameter ua_cdateParam() {
 			SqlParameter[] para = {
 					new SqlParameter("@ua_id", SqlDbType.UniqueIdentifier,16)			};
 			para[0].Value = ua_id;
-			DataRow row= SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), para);
-			return row;
+			return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, strSql.ToString(), para);
 		}
         /// <summary>
         /// 批量删除

@@ -296,8 +296,7 @@ namespace WebDisk_DAL
 					new SqlParameter("@ur_id", SqlDbType.UniqueIdentifier,16)			};
 			parameters[0].Value = ur_id;
 
-			DataRow row=SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text,strSql.ToString(),parameters);
-			return row;
+			return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text,strSql.ToString(),parameters);
 		}
         /// <summary>
         /// 批量删除数据
@@ -407,8 +406,7 @@ namespace WebDisk_DAL
         public DataTable GetWhereDataTable(SqlParameter sqlParameter, object value, OperType operType)
         {
             string sqlstr = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter);
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter);
         }
 
         /// <summary>
@@ -418,8 +416,7 @@ namespace WebDisk_DAL
         public DataRow GetWhereDataRow(SqlParameter sqlParameter, object value, OperType operType)
         {
             string sqlstr = string.Format("Select * From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            DataRow dr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter);
-            return dr;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter);
         }
         /// <summary>
         /// 根据参数查询数据条数
@@ -428,8 +425,7 @@ namespace WebDisk_DAL
         public int GetWhereCount(SqlParameter sqlParameter, object value, OperType operType)
         {
             string sqlstr = string.Format("Select count(*) From {1} where {0}", MyQuery.Condition(sqlParameter, value, operType), TableName);
-            int count = Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter));
-            return count;
+            return Convert.ToInt32(SQLServerHelper.ExecuteScalar(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlParameter));
         }
 
         /// <summary>
@@ -445,8 +441,7 @@ namespace WebDisk_DAL
              sqlp1.Value = username;
              SqlParameter  sqlp2=ur_passParam();
              sqlp2.Value =EncryptString.Encrypt(password,EncryptString.passKey);
-            DataRow dr = SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlp1,sqlp2);
-            return dr;
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlp1,sqlp2);
         }
 
 
@@ -467,8 +462,7 @@ namespace WebDisk_DAL
             SqlParameter sq2 = new SqlParameter("@uas_uid2", SqlDbType.UniqueIdentifier);
             sq2.Value = userID;
 
-            DataTable dt = SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlstr, sq1,sq2);
-            return dt;
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlstr, sq1,sq2);
         }
         #endregion  ExtensionMethod
  

@@ -274,11 +274,11 @@ namespace WebDisk_DAL
         public bool UpdateTop(WebDisk_Model.disk_Notice_Model model)
         {
             string strSql = string.Format("update {0} set n_top = @n_top where n_id=@n_id", TableName);
-            SqlParameter p1 = n_topParam();
-            p1.Value = model.n_top;
-            SqlParameter p2 = n_idParam();
-            p2.Value = model.n_id;
-            return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2) > 0;
+            SqlParameter topParam = n_topParam();
+            topParam.Value = model.n_top;
+            SqlParameter idParam = n_idParam();
+            idParam.Value = model.n_id;
+            return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, topParam, idParam) > 0;
         }
 
         /// <summary>
@@ -287,11 +287,11 @@ namespace WebDisk_DAL
         public bool UpdateOpen(WebDisk_Model.disk_Notice_Model model)
         {
             string strSql = string.Format("update {0} set n_open = @n_open where n_id=@n_id", TableName);
-            SqlParameter p1 = n_openParam();
-            p1.Value = model.n_open;
-            SqlParameter p2 = n_idParam();
-            p2.Value = model.n_id;
-            return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2) > 0;
+            SqlParameter openParam = n_openParam();
+            openParam.Value = model.n_open;
+            SqlParameter idParam = n_idParam();
+            idParam.Value = model.n_id;
+            return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, openParam, idParam) > 0;
         }
         #endregion
 

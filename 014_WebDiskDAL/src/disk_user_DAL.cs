@@ -260,13 +260,13 @@ namespace WebDisk_DAL
 		public bool UpdatePass(disk_user_Model model)
 		{
 			string strSql = "update " + TableName + " set ur_user = @ur_user , ur_pass = @ur_pass where ur_id=@ur_id ";
-			SqlParameter p1 = ur_userParam();
-			p1.Value = model.ur_user;
-			SqlParameter p2 = ur_passParam();
-			p2.Value = EncryptString.Encrypt(model.ur_pass, EncryptString.passKey);
-			SqlParameter p3 = ur_idParam();
-			p3.Value = model.ur_id;
-			return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2, p3) > 0;
+			SqlParameter userParam = ur_userParam();
+			userParam.Value = model.ur_user;
+			SqlParameter passParam = ur_passParam();
+			passParam.Value = EncryptString.Encrypt(model.ur_pass, EncryptString.passKey);
+			SqlParameter idParam = ur_idParam();
+			idParam.Value = model.ur_id;
+			return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, userParam, passParam, idParam) > 0;
 		}
 
 		/// <summary>
@@ -275,11 +275,11 @@ namespace WebDisk_DAL
 		public bool UpdateisLogin(disk_user_Model model)
 		{
 			string strSql = "update " + TableName + " set ur_isLogin = @ur_isLogin where ur_id=@ur_id ";
-			SqlParameter p1 = ur_isLoginParam();
-			p1.Value = model.ur_isLogin;
-			SqlParameter p2 = ur_idParam();
-			p2.Value = model.ur_id;
-			return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, p1, p2) > 0;
+			SqlParameter isLoginParam = ur_isLoginParam();
+			isLoginParam.Value = model.ur_isLogin;
+			SqlParameter idParam = ur_idParam();
+			idParam.Value = model.ur_id;
+			return SQLServerHelper.ExecuteNonQuery(WebConnection.ConnectionString, CommandType.Text, strSql, isLoginParam, idParam) > 0;
 		}
 
 		/// <summary>
@@ -437,11 +437,11 @@ namespace WebDisk_DAL
         public DataRow login(string username,string password)
         {
             string sqlstr = string.Format("Select * From {0} where ur_user=@ur_user AND ur_pass=@ur_pass",TableName);
-             SqlParameter  sqlp1=ur_userParam();
-             sqlp1.Value = username;
-             SqlParameter  sqlp2=ur_passParam();
-             sqlp2.Value =EncryptString.Encrypt(password,EncryptString.passKey);
-            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlstr, sqlp1,sqlp2);
+             SqlParameter  userParam=ur_userParam();
+             userParam.Value = username;
+             SqlParameter  passParam=ur_passParam();
+             passParam.Value =EncryptString.Encrypt(password,EncryptString.passKey);
+            return SQLServerHelper.DataRow(WebConnection.ConnectionString, CommandType.Text, sqlstr, userParam,passParam);
         }
 
 
@@ -457,12 +457,12 @@ namespace WebDisk_DAL
                             WHERE uas_uid = @uas_uid
                             UNION 
                             SELECT ua_faid as keyid FROM  disk_UserAuthority WHERE ua_uid = @uas_uid2 ";
-            SqlParameter sq1 = new SqlParameter("@uas_uid", SqlDbType.UniqueIdentifier);
-            sq1.Value = userID;
-            SqlParameter sq2 = new SqlParameter("@uas_uid2", SqlDbType.UniqueIdentifier);
-            sq2.Value = userID;
+            SqlParameter setUserParam = new SqlParameter("@uas_uid", SqlDbType.UniqueIdentifier);
+            setUserParam.Value = userID;
+            SqlParameter directUserParam = new SqlParameter("@uas_uid2", SqlDbType.UniqueIdentifier);
+            directUserParam.Value = userID;
 
-            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlstr, sq1,sq2);
+            return SQLServerHelper.DataTable(WebConnection.ConnectionString, CommandType.Text, sqlstr, setUserParam,directUserParam);
         }
         #endregion  ExtensionMethod
  
